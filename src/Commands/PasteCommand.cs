@@ -11,6 +11,7 @@ namespace Evritra.Briratec.DIY.Commands
         private List<WorkItemValue> list;
         List<double> toplist;
         List<double> leftlist;
+        Dictionary<string, string> newIds = new Dictionary<string, string>();
         #endregion
         #region Public properties
 
@@ -63,7 +64,12 @@ namespace Evritra.Briratec.DIY.Commands
         {
             foreach (WorkItemValue val in list)
             {
-                val.ComponentID = Guid.NewGuid().ToString();
+                // the values of one item (one for each of its stubs) keep sharing one id
+                if (!this.newIds.ContainsKey(val.ComponentID))
+                {
+                    this.newIds[val.ComponentID] = Guid.NewGuid().ToString();
+                }
+                val.ComponentID = this.newIds[val.ComponentID];
                 val.Left = val.Left + hoffset;
                 val.Top = val.Top + voffset;
 

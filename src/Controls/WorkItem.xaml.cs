@@ -6,7 +6,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media.Effects;
 using Evritra.Briratec.DIY.Utilities;
-using Evritra.Briratec.DIY.Utilities.CustomizedItem;
 using Evritra.Briratec.DIY.Interfaces;
 using Evritra.Briratec.DIY.SpreadControlls;
 using Evritra.Briratec.Entity.Enums;
@@ -17,7 +16,6 @@ using System.Windows.Threading;
 using Evritra.Briratec.Common;
 using System.Windows.Media;
 using Evritra.Briratec.DIY.Cache;
-using CaptureImageTool;
 
 namespace Evritra.Briratec.DIY.Controls
 {

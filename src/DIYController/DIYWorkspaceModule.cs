@@ -1,5 +1,5 @@
 using Microsoft.Practices.Composite.Modularity;
-using Microsoft.Practices.Unity;
+using Unity;
 using Evritra.Briratec.DeskTop.Common;
 using Evritra.Briratec.DeskTop.Common.Events;
 using Evritra.Briratec.Entity;
@@ -9,7 +9,6 @@ using Evritra.Briratec.DeskTop.Common.Utilities;
 using System.Windows;
 using Evritra.Briratec.DIY.Utilities;
 using Evritra.Briratec.Common.Constants;
-using Evritra.Briratec.Common.ManagerCommon;
 
 namespace Evritra.Briratec.DIY
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Evritra.Briratec.DIYBusiness;
 using Evritra.Briratec.DIYBusiness.Entity;
 using Evritra.Briratec.Entity.Enums;
 using Evritra.Briratec.Entity;

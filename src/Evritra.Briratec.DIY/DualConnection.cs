@@ -62,7 +62,7 @@ namespace Evritra.Briratec.DIY
             //To inject the right connection source and connection sink in cases when user  drag the edge to a WorkItem,
             //      He may draging from the source connector or sink connector. 
 
-            if (suspendSourceConnector.ConnectorFunction== Evritra.Briratec.DIY.Utilities.ConnectorFunction.Output)
+            if (suspendSourceConnector.ConnectorFunction== Evritra.Briratec.DIY.ConnectorFunction.Output)
             {
                 Source = suspendSourceConnector;
                 Sink = suspendSinkConnector;

@@ -253,6 +253,8 @@ namespace Evritra.Briratec.DIY
             statementsElements.Clear();
             librarys.Clear();
             references.Clear();
+            startTrigger = null;
+            addedBattryVariable = false;
         }
 
         private XmlElement CreateComponentReferenec(ComponentEntity entity)
@@ -703,7 +705,7 @@ namespace Evritra.Briratec.DIY
                     }
                     elementExprsion.InnerXml = expresionValue;
                     break;
-                case ComponentType.LidAction:
+                case ComponentType.DisplayScreen:
                     elementExprsion = document.CreateElement("para");
                     if (Convert.ToInt32((entityData as SpreadUnitEntitiesBase).EntityData) == 0)
                     {
@@ -715,7 +717,7 @@ namespace Evritra.Briratec.DIY
                     }
                     elementExprsion.InnerXml = expresionValue;
                     break;
-                case ComponentType.OneKeyScreen:
+                case ComponentType.UsageMode:
                     elementExprsion = document.CreateElement("para");
                     if (Convert.ToInt32((entityData as SpreadUnitEntitiesBase).EntityData) == 0)
                     {
@@ -888,7 +890,7 @@ namespace Evritra.Briratec.DIY
                             xmlElement2.AppendChild(CreateParaElement(acEntity.Second));
                             break;
                         }
-                    case ComponentType.LEDBrightness:
+                    case ComponentType.SetLEDBrightness:
                         {
                             SetLEDBrightnessEntity setLEDBrightness = entityData as SetLEDBrightnessEntity;
                             List<int> listBrightness = new List<int>();

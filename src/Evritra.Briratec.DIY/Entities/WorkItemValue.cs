@@ -1,4 +1,3 @@
-using Evritra.Briratec.Common.ManagerCommon;
 using Evritra.Briratec.DIY.SpreadControlUnits;
 using Evritra.Briratec.DIY.Utilities;
 using Evritra.Briratec.Entity.Enums;

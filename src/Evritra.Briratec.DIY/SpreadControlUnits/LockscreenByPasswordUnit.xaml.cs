@@ -1,6 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
-using Evritra.Briratec.DIY.Entity;
+using Evritra.Briratec.Entity;
 using Evritra.Briratec.DIY.SpreadControlls;
 
 namespace Evritra.Briratec.DIY.SpreadControlUnits

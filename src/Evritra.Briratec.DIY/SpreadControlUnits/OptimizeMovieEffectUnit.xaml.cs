@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using Evritra.Briratec.DIY.SpreadControlls;
-using Evritra.Briratec.DIY.CommandLibrary;
 using Evritra.Briratec.DIY.Commands;
 using Evritra.Briratec.DIY.Utilities;
 

@@ -1,10 +1,7 @@
 using Evritra.Briratec.DIY.Commands;
-using Evritra.Briratec.DIY.MonitorManagers;
-using Evritra.Briratec.DIY.ServerData;
 using Evritra.Briratec.DIY.SpreadControlls;
 using Evritra.Briratec.DIY.Utilities;
 using Evritra.Briratec.Entity;
-using Evritra.Briratec.Entity.SpreadUnits;
 using System.Windows;
 using System.Windows.Controls;
 namespace Evritra.Briratec.DIY.SpreadControlUnits {

@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using Evritra.Briratec.DIY.SpreadControlls;
-using Evritra.Briratec.DIY.CommandLibrary;
 using Evritra.Briratec.DIY.Utilities;
 using Evritra.Briratec.DIY.Commands;
 using System.Windows.Controls.Primitives;
@@ -46,8 +45,8 @@ namespace Evritra.Briratec.DIY.SpreadControlUnits
                     {
                         UnitBase = this,
                         EntityData = true,
-                        radioButton1Name = "DisplayMovieRadio",
-                        radioButton2Name = "HiddenMovieRadio"
+                        radioButton1Name = "Display3G",
+                        radioButton2Name = "Hidden3G"
                     };
 
                     HistoryManager.RegisterCommand(ConfirmCommand);
@@ -63,8 +62,8 @@ namespace Evritra.Briratec.DIY.SpreadControlUnits
                     {
                         UnitBase = this,
                         EntityData = false,
-                        radioButton1Name = "DisplayMovieRadio",
-                        radioButton2Name = "HiddenMovieRadio"
+                        radioButton1Name = "Display3G",
+                        radioButton2Name = "Hidden3G"
                     };
 
                     HistoryManager.RegisterCommand(ConfirmCommand);

@@ -36,7 +36,7 @@ namespace Evritra.Briratec.DIY.SpreadControlUnits
             this.HiddenATM.Click += new RoutedEventHandler(HiddenATMRadio_Click);
         }
 
-        private void DisplayATMRadio_Click(object sender, RoutedEventArgs e)
+        private void HiddenATMRadio_Click(object sender, RoutedEventArgs e)
         {
             if ((bool)SpreadUnitEntity.EntityData)
             {
@@ -45,15 +45,15 @@ namespace Evritra.Briratec.DIY.SpreadControlUnits
                 {
                     UnitBase = this,
                     EntityData = false,
-                    radioButton1Name = "DisplayMovieRadio",
-                    radioButton2Name = "HiddenMovieRadio"
+                    radioButton1Name = "DisplayATM",
+                    radioButton2Name = "HiddenATM"
                 };
                 HistoryManager.RegisterCommand(cmd);
             }
 
         }
 
-        private void HiddenATMRadio_Click(object sender, RoutedEventArgs e)
+        private void DisplayATMRadio_Click(object sender, RoutedEventArgs e)
         {
             if (!(bool)SpreadUnitEntity.EntityData)
             {
@@ -63,8 +63,8 @@ namespace Evritra.Briratec.DIY.SpreadControlUnits
                 {
                     UnitBase = this,
                     EntityData = true,
-                    radioButton1Name = "DisplayMovieRadio",
-                    radioButton2Name = "HiddenMovieRadio"
+                    radioButton1Name = "DisplayATM",
+                    radioButton2Name = "HiddenATM"
                 };
                 HistoryManager.RegisterCommand(cmd);
             }

@@ -1,8 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using Evritra.Briratec.DIY.SpreadControlls;
-using Evritra.Briratec.DIY.CommandLibrary;
-using Evritra.Briratec.DIY.Entity;
+using Evritra.Briratec.Entity;
 using System.Windows.Controls.Primitives;
 using Microsoft.Win32;
 

@@ -5,7 +5,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Data;
-using Evritra.Briratec.Entity.Entity;
 using Evritra.Briratec.DeskTop.Common;
 using Microsoft.Win32;
 using System.Windows.Media;
@@ -13,7 +12,6 @@ using System.Windows.Input;
 using Evritra.Briratec.DIY.Properties;
 using Evritra.Briratec.DIY.Utilities;
 using Evritra.Briratec.DIY.SpreadControlUnits;
-using Evritra.Briratec.Entity.Common;
 using Evritra.Briratec.DIY.Controls;
 using Evritra.Briratec.Common;
 using Evritra.Briratec.Entity.Enums;
@@ -156,7 +154,7 @@ namespace Evritra.Briratec.DIY.SpreadControlls
         public void AddSpreadUnit(SpreadUnitEntitiesBase entityData)
         {
             SpreadUnitBase spreadUnitBase = null;
-            if (Component.ComponentType == ComponentType.AlarmClock)
+            if (Component.ComponentType == ComponentType.LockDesktopNotification)
             {
                 if (this.SpreadUnitList.Count == 0)
                 {
@@ -245,7 +243,7 @@ namespace Evritra.Briratec.DIY.SpreadControlls
                 unitExtreme.ConnectorStub.ParentWorkItem = ParentWorkItem;
                 unitExtreme.ConnectorStub.SerialIndex = this.SpreadUnitList.Count - 1;
             }
-            else if (Component.ComponentType == ComponentType.Verify)
+            else if (Component.ComponentType == ComponentType.Veriface)
             {
                 SpreadUnitBase unitTrue = new VerifaceUnit(this, new VerifaceEntity() { ValidateResult = true });
                 SpreadUnitBase unitFalse = new VerifaceUnit(this, new VerifaceEntity() { ValidateResult = false });
@@ -261,7 +259,7 @@ namespace Evritra.Briratec.DIY.SpreadControlls
                 unitFalse.ConnectorStub.SerialIndex = this.SpreadUnitList.Count - 1;
                 return;
             }
-            else if (Component.ComponentType == ComponentType.IsSamePerson)
+            else if (Component.ComponentType == ComponentType.VerifyIsSamePerson)
             {
                 VerifyIsSamePersonEntity entityTrue = new VerifyIsSamePersonEntity { ValidateResult = true };
                 SpreadUnitBase unitTrue = new VerifyIsSamePersonUnit(this, entityTrue);
@@ -366,7 +364,7 @@ namespace Evritra.Briratec.DIY.SpreadControlls
                 unitFalse.ConnectorStub.SerialIndex = this.SpreadUnitList.Count - 1;
                 return;
             }
-            else if (Component.ComponentType == ComponentType.HasFace)
+            else if (Component.ComponentType == ComponentType.HasFaceInImage)
             {
                 HasFaceInImageEntity entityTrue = new HasFaceInImageEntity { ValidateResult = true };
                 SpreadUnitBase unitTrue = new HasFaceInImageUnit(this, entityTrue);
@@ -441,7 +439,7 @@ namespace Evritra.Briratec.DIY.SpreadControlls
                 unitFalse.ConnectorStub.SerialIndex = this.SpreadUnitList.Count - 1;
                 return;
             }
-            else if (Component.ComponentType == ComponentType.IsSameFace)
+            else if (Component.ComponentType == ComponentType.VerifyFaceFeature)
             {
                 VerifyFaceFeatureEntity entityTrue = new VerifyFaceFeatureEntity { ValidateResult = true };
                 SpreadUnitBase unitTrue = new VerifyFaceFeatureUnit(this, entityTrue);
@@ -549,12 +547,12 @@ namespace Evritra.Briratec.DIY.SpreadControlls
 
             switch (Component.ComponentType)
             {
-                case ComponentType.AlarmClock:
+                case ComponentType.LockDesktopNotification:
                 case ComponentType.MircphoneKnock:
                 case ComponentType.DisplayScreen:
-                case ComponentType.Verify:
+                case ComponentType.Veriface:
                     return;
-                case ComponentType.AutoPhotoOfFTP:
+                case ComponentType.Outbox:
                     if (entityData == null)
                         entityData = new SpreadUnitEntitiesBase { EntityData = @"C:\" };
                     spreadUnitBase = new AutoPhotoUnit(this, entityData);
@@ -584,7 +582,7 @@ namespace Evritra.Briratec.DIY.SpreadControlls
                         entityData = new SpreadUnitEntitiesBase{EntityData = string.Empty};
                     spreadUnitBase = new PlaySoundUnit(this, entityData);
                     break;
-                case ComponentType.Login:
+                case ComponentType.EmailMessage:
                     if (entityData == null)
                         entityData = new SpreadUnitEntitiesBase { EntityData = 1 };
                     spreadUnitBase = new LoginErrorUnit(this, entityData);
@@ -692,7 +690,7 @@ namespace Evritra.Briratec.DIY.SpreadControlls
                     break;
                 case ComponentType.UsageMode:
                     return;
-                case ComponentType.SetTriggerTime:
+                case ComponentType.SetTrigerTime:
                     if (entityData == null)
                         entityData = new SetTriggerTimeEntity { Sort = 3, Date = DateTime.Today, Time = DateTime.Now.TimeOfDay };
                     spreadUnitBase = new SetTriggerTimeUnit(this, entityData as SetTriggerTimeEntity);

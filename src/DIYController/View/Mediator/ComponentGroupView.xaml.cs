@@ -5,7 +5,6 @@ using System.Windows.Input;
 using System.Windows.Media.Animation;
 using Evritra.Briratec.Common;
 using Evritra.Briratec.Common.Constants;
-using Evritra.Briratec.Common.ManagerCommon;
 using Evritra.Briratec.Entity.Enums;
 using System.Collections.Generic;
 using Evritra.Briratec.Entity;
@@ -42,7 +41,6 @@ namespace Evritra.Briratec.DIY.Controls
         {
             InitializeComponent();
             this.componentItems.ItemSize = new Size(112, 112);
-            this.gridHeader.DataContext = this;
         }
         #region Methods
 
@@ -53,6 +51,8 @@ namespace Evritra.Briratec.DIY.Controls
 
         public void GetComponentGroupView()
         {
+            // HeaderName and IconImageSourcePath are set after the ctor and do not notify
+            this.gridHeader.DataContext = this;
             if (this.ItemsSource != null && this.ItemsSource.Count > 0)
             {
                 this.componentItems.ItemsSource = ItemsSource;

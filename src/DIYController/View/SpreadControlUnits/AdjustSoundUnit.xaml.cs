@@ -1,13 +1,11 @@
 using System;
 using Evritra.Briratec.DIY.SpreadControlls;
 using Evritra.Briratec.Entity;
-using Evritra.Briratec.Entity.Entity;
 using System.Windows.Controls;
 using System.Windows;
 using Evritra.Briratec.DIY.Commands;
 using Evritra.Briratec.DIY.Utilities;
 using Evritra.Briratec.Entity.Enums;
-using Evritra.Briratec.Common.ManagerCommon;
 
 namespace Evritra.Briratec.DIY.SpreadControlUnits
 {

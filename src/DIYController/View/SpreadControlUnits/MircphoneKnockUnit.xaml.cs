@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using Evritra.Briratec.DIY.SpreadControlls;
 using Evritra.Briratec.Entity;
-using Evritra.Briratec.Entity.Entity;
 
 
 namespace Evritra.Briratec.DIY.SpreadControlUnits

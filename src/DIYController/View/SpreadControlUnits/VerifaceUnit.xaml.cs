@@ -1,7 +1,6 @@
 using System.Windows;
 using Evritra.Briratec.DIY.SpreadControlls;
 using Evritra.Briratec.Entity;
-using Evritra.Briratec.Entity.Entity;
 using System.Windows.Controls;
 
 namespace Evritra.Briratec.DIY.SpreadControlUnits

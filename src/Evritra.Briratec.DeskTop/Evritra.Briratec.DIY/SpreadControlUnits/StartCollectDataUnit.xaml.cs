@@ -2,7 +2,6 @@ using System.Windows.Controls;
 using System.Windows.Threading;
 using Evritra.Briratec.DIY.SpreadControlls;
 using Evritra.Briratec.DIY.Utilities;
-using Evritra.Briratec.Entity.Base;
 
 namespace Evritra.Briratec.DIY.SpreadControlUnits
 {

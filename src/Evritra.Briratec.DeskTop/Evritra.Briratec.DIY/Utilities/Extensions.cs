@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using Evritra.Briratec.DIY.Controls;
 using System.Windows;
@@ -42,6 +44,14 @@ namespace Evritra.Briratec.DIY.Utilities
                                                         params object[] args) where T : DependencyObject
         {
             obj.Dispatcher.BeginInvoke(action, DispatcherPriority.Loaded, args);
+        }
+
+        /// <summary>
+        /// Deep copy of the work item values.
+        /// </summary>
+        public static List<WorkItemValue> Clone(this List<WorkItemValue> list)
+        {
+            return list.Select(item => (WorkItemValue)item.Clone()).ToList();
         }
     }
 }

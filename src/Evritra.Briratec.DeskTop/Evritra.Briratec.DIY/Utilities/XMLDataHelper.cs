@@ -5,9 +5,7 @@ using System.Text;
 using System.Xml;
 using System.Xml.Linq;
 using Evritra.Briratec.Common.Constants;
-using Evritra.Briratec.Common.ManagerCommon;
 using Evritra.Briratec.Entity;
-using Evritra.Briratec.Entity.Base;
 using Evritra.Briratec.Entity.Enums;
 
 namespace Evritra.Briratec.DIY

@@ -248,7 +248,7 @@ namespace Evritra.Briratec.DIY
                         listFiles.Add(new FileInfo(GetDestFileName(workItemValue.EntityData.EntityData.ToString())));
                     }
                 }
-                else if (workItemValue.ComponentName == ComponentType.SendMailAction.ToString())//sendmail copy
+                else if (workItemValue.ComponentName == ComponentType.SendMail.ToString())//sendmail copy
                 {
                     SendMailEntity sendMailEntity = workItemValue.EntityData as SendMailEntity;
                     if (sendMailEntity != null)
@@ -259,7 +259,7 @@ namespace Evritra.Briratec.DIY
                         }
                     }
                 }
-                else if (workItemValue.ComponentName == ComponentType.ShowMessageForm.ToString())//showmessageform copy
+                else if (workItemValue.ComponentName == ComponentType.ShowMessage.ToString())//showmessageform copy
                 {
                     ShowMessageEntity showMessageEntity = workItemValue.EntityData as ShowMessageEntity;
                     if (showMessageEntity != null)
@@ -304,7 +304,7 @@ namespace Evritra.Briratec.DIY
                         workItemValue.EntityData.EntityData = GetFullFileName(fielName);
                     }
                 }
-                else if (workItemValue.ComponentName == ComponentType.SendMailAction.ToString())//sendmail update
+                else if (workItemValue.ComponentName == ComponentType.SendMail.ToString())//sendmail update
                 {
                     SendMailEntity sendMailEntity = workItemValue.EntityData as SendMailEntity;
                     if (sendMailEntity != null)
@@ -316,7 +316,7 @@ namespace Evritra.Briratec.DIY
                         }
                     }
                 }
-                else if (workItemValue.ComponentName == ComponentType.ShowMessageForm.ToString())//showmessageform update
+                else if (workItemValue.ComponentName == ComponentType.ShowMessage.ToString())//showmessageform update
                 {
                     ShowMessageEntity showMessageEntity = workItemValue.EntityData as ShowMessageEntity;
                     if (showMessageEntity != null)

@@ -46,11 +46,11 @@ namespace Evritra.Briratec.DIY.SpreadControlUnits
             this.HiddenODD.Click += new System.Windows.RoutedEventHandler(HiddenODDGRadio_Click);
         }
         /// <summary>
-        /// Display ODD radio click EventHandler
+        /// Hidden ODD radio click EventHandler
         /// </summary>
         /// <param name="sender">Sender</param>
         /// <param name="e">Event args</param>
-        private void DisplayODDGRadio_Click(object sender, System.Windows.RoutedEventArgs e)
+        private void HiddenODDGRadio_Click(object sender, System.Windows.RoutedEventArgs e)
         {
             if ((bool)this.SpreadUnitEntity.EntityData == true)
             {
@@ -59,19 +59,19 @@ namespace Evritra.Briratec.DIY.SpreadControlUnits
                 {
                     UnitBase = this,
                     EntityData = false,
-                    radioButton1Name = "DisplayMovieRadio",
-                    radioButton2Name = "HiddenMovieRadio"
+                    radioButton1Name = "DisplayODD",
+                    radioButton2Name = "HiddenODD"
                 };
                 HistoryManager.RegisterCommand(action);
             }
         }
         /// <summary>
-        /// Hidden ODD radio click EventHandler
+        /// Display ODD radio click EventHandler
         /// </summary>
         /// <param name="sender">Sender</param>
         /// <param name="e">Event args</param>
 
-        private void HiddenODDGRadio_Click(object sender, System.Windows.RoutedEventArgs e)
+        private void DisplayODDGRadio_Click(object sender, System.Windows.RoutedEventArgs e)
         {
             if ((bool)this.SpreadUnitEntity.EntityData != true)
             {
@@ -80,8 +80,8 @@ namespace Evritra.Briratec.DIY.SpreadControlUnits
                 {
                     UnitBase = this,
                     EntityData = true,
-                    radioButton1Name = "DisplayMovieRadio",
-                    radioButton2Name = "HiddenMovieRadio"
+                    radioButton1Name = "DisplayODD",
+                    radioButton2Name = "HiddenODD"
                 };
                 HistoryManager.RegisterCommand(action);
             }

@@ -21,7 +21,10 @@ namespace Evritra.Briratec.DIY.SpreadControlUnits
         }
         private void HotKeyCheckUnit_Loaded(object sender, RoutedEventArgs e)
         {
-                       
+            this.radio1.IsChecked = System.Convert.ToInt32(this.SpreadUnitEntity.EntityData) == 0;
+            this.radio2.IsChecked = !this.radio1.IsChecked;
+            this.radio1.Click += (s, args) => this.SpreadUnitEntity.EntityData = 0;
+            this.radio2.Click += (s, args) => this.SpreadUnitEntity.EntityData = 1;
         }
 
     }

@@ -1,5 +1,4 @@
 #region using
-using Evritra.Briratec.ClientProxy.Service;
 using Evritra.Briratec.Common.Constants;
 using Evritra.Briratec.DeskTop.Common;
 using Evritra.Briratec.DeskTop.Common.Utilities;

@@ -1,0 +1,30 @@
+using Evritra.Briratec.DIY.SpreadControlls;
+
+namespace Evritra.Briratec.DIY.SpreadControlUnits
+{
+    /// <summary>
+    /// One branch of the VerifyFaceFeature (same face feature in two photos) condition: ValidateResult true or false.
+    /// </summary>
+    public partial class VerifyFaceFeatureUnit : SpreadUnitBase
+    {
+        /// <summary>
+        /// Initializes a new instance of the <see cref="VerifyFaceFeatureUnit"/> class.
+        /// </summary>
+        /// <param name="parentContainer">The parent container.</param>
+        /// <param name="entity">The entity.</param>
+        public VerifyFaceFeatureUnit(SpreadContainer parentContainer, VerifyFaceFeatureEntity entity)
+            : base(parentContainer, entity)
+        {
+            InitializeComponent();
+            base.ConnectorStub = this.ConnectorStub;
+            if (entity.ValidateResult)
+            {
+                this.contentBlock.Content = "成功";
+            }
+            else
+            {
+                this.contentBlock.Content = "失败";
+            }
+        }
+    }
+}
