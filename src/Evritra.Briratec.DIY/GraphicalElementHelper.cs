@@ -20,8 +20,6 @@ namespace Evritra.Briratec.DIY
 
         #endregion
 
-        private static readonly ControlTemplate MonoConnectionTemplate = CreateMonoConnectionTemplate();
-
         /// <summary>
         /// Gets or sets the live line of the connection being dragged, null while nothing is dragged.
         /// </summary>
@@ -39,15 +37,14 @@ namespace Evritra.Briratec.DIY
             Point relayPoint = hitTesting.HitTestingByPoint(hitPoint);
             if (StaticConnection == null)
             {
-                StaticConnection = new MonoConnection(canvas, fixedConnectorStub, relayPoint) { Template = MonoConnectionTemplate };
+                StaticConnection = new MonoConnection(canvas, fixedConnectorStub, relayPoint);
                 canvas.Children.Add(StaticConnection);
             }
             StaticConnection.UpdatePathGeometry(relayPoint);
         }
 
         /// <summary>
-        /// Builds the wavy path through the points that GeometryCalculator gives: after the start point they are taken
-        /// by pairs, a control point and an end point of each quadratic Bezier.
+        /// Builds the path through the points that GeometryCalculator gives, as GeometryCalculator.CalculatePathGeometry does.
         /// </summary>
         /// <param name="points">The connection simulation points</param>
         /// <returns>The path geometry through the points</returns>
@@ -97,18 +94,6 @@ namespace Evritra.Briratec.DIY
             storyboard.Children.Clear();
             storyboard.Children.Add(animation);
             storyboard.Begin();
-        }
-
-        private static ControlTemplate CreateMonoConnectionTemplate()
-        {
-            FrameworkElementFactory path = new FrameworkElementFactory(typeof(Path));
-            path.SetValue(Path.DataProperty, new TemplateBindingExtension(MonoConnection.PathGeometryProperty));
-            path.SetValue(Shape.StrokeProperty, Brushes.Orange);
-            path.SetValue(Shape.StrokeThicknessProperty, 2.0);
-
-            ControlTemplate template = new ControlTemplate(typeof(MonoConnection)) { VisualTree = path };
-            template.Seal();
-            return template;
         }
     }
 }

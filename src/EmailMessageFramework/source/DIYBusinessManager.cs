@@ -253,6 +253,9 @@ namespace Evritra.Briratec.DIY
             statementsElements.Clear();
             librarys.Clear();
             references.Clear();
+            methodStatementsElements.Clear();
+            caseElements.Clear();
+            triggerEvents.Clear();
             startTrigger = null;
             addedBattryVariable = false;
         }
@@ -693,7 +696,7 @@ namespace Evritra.Briratec.DIY
                         elementExprsion.InnerXml = expresionValue;
                     }
                     break;
-                case ComponentType.SpreadUnit:
+                case ComponentType.MircphoneKnock:
                     elementExprsion = document.CreateElement("para");
                     if (Convert.ToInt32((entityData as SpreadUnitEntitiesBase).EntityData) == 2)
                     {

@@ -176,12 +176,12 @@ namespace Evritra.Briratec.DIY.SpreadControlls
                     this.SpreadUnitList.Add(unitShow);
                     this.containerPanel.Children.Add(unitShow);
                     unitShow.ConnectorStub.ParentWorkItem = ParentWorkItem;
-                    unitShow.ConnectorStub.SerialIndex = this.SpreadUnitList.Count - 1;
+                    unitShow.ConnectorStub.SerialIndex = this.ConnectorStubList.Count - 1;
 
                     this.SpreadUnitList.Add(unitHidden);
                     this.containerPanel.Children.Add(unitHidden);
                     unitHidden.ConnectorStub.ParentWorkItem = ParentWorkItem;
-                    unitHidden.ConnectorStub.SerialIndex = this.SpreadUnitList.Count - 1;
+                    unitHidden.ConnectorStub.SerialIndex = this.ConnectorStubList.Count - 1;
 
                     return;
                 }

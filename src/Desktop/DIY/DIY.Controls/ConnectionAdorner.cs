@@ -129,7 +129,7 @@ namespace Evritra.Briratec.DIY
                     {
                         IActionCommand applyNewConnectionCommand = new ReConnectCommand()
                         {
-                            Stub1 = source,
+                            Stub1 = origin,
                             Stub2 = hit,
                             Stub3 = origin,
                             StaticConnectorStub = StaticConnectorStub,
@@ -147,7 +147,7 @@ namespace Evritra.Briratec.DIY
                         // we should created complement connection anyway.
                         IActionCommand applyNewConnectionCommand = new ReConnectCommand()
                         {
-                            Stub1 = source,
+                            Stub1 = origin,
                             Stub2 = hit,
                             StaticConnectorStub = StaticConnectorStub,
                         };
