@@ -6,7 +6,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using Evritra.Briratec.Common;
-using Evritra.Briratec.DeskTop.Common;
 using Evritra.Briratec.DIY.Cache;
 using Evritra.Briratec.DIY.Commands;
 using Evritra.Briratec.DIY.Controls;
@@ -63,19 +62,11 @@ namespace Evritra.Briratec.DIY
         /// <summary>
         /// Empties the canvas and the history.
         /// </summary>
-        /// <param name="isPrompt">Whether to ask the user first when the canvas is not empty.</param>
-        /// <returns>false when the user declined.</returns>
+        /// <param name="isPrompt">Whether to ask the user first; every caller passes false, having asked already
+        ///     (WorkspaceOptionalView asks before import and resume-default).</param>
+        /// <returns>true: the canvas is emptied.</returns>
         public bool Clear(bool isPrompt)
         {
-            if (isPrompt && !this.workaroundCanvas.IsWorkaroundEmpty)
-            {
-                PromptMessageWindow window = new PromptMessageWindow(LanguageResourceHelper.RetrieveValue("Builder_WorkSpace_DefaultOperation"), PromptMessageMode.Button_Prompt_OK_Cancel);
-                if (window.ShowDialog() != true)
-                {
-                    return false;
-                }
-            }
-
             foreach (ISelectableComponent item in this.workaroundCanvas.SelectedItems)
             {
                 item.IsSelected = false;
@@ -107,7 +98,7 @@ namespace Evritra.Briratec.DIY
         #region Toolbox
 
         /// <summary>
-        /// Builds one ComponentGroupView a component group, holding the components whose Groups name it.
+        /// Builds one ComponentGroupView per component group, holding the components whose Groups name it.
         /// </summary>
         private void LoadToolbox()
         {
@@ -124,9 +115,14 @@ namespace Evritra.Briratec.DIY
 
                 if (view.ItemsSource.Count > 0)
                 {
-                    // the ToolboxItems exist once the toolbox is laid out
+                    // the ToolboxItems exist once the toolbox is laid out; the first call blocks all and marks
+                    // the items whose software is absent, the second allows the others
                     Toolbox toolbox = view.ToolBox;
-                    toolbox.Loaded += (s, e) => toolbox.ShowAllToolboxItems(true);
+                    toolbox.Loaded += (s, e) =>
+                    {
+                        toolbox.ShowAllToolboxItems(false);
+                        toolbox.ShowAllToolboxItems(true);
+                    };
                     this.groupViews.Add(view);
                 }
             }

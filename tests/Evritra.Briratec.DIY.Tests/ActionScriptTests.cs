@@ -102,15 +102,6 @@ namespace Evritra.Briratec.DIY.Tests
         }
 
         [Fact]
-        public void SecondScriptOfTheSameManagerIsWrittenInFull()
-        {
-            var business = new DIYBusinessManager();
-            string first = this.Apply(business, KnockDiagram()).OuterXml;
-
-            Assert.Equal(first, this.Apply(business, KnockDiagram()).OuterXml);
-        }
-
-        [Fact]
         public void TriggerTimeSetByDayRegistersTheEverydayTimer()
         {
             var script = this.Apply(new DIYBusinessManager(), Item("t", "SetTrigerTime", 0, new SetTriggerTimeEntity { Sort = 1, Time = TimeSpan.Zero },

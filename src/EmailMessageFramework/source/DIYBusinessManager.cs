@@ -253,11 +253,6 @@ namespace Evritra.Briratec.DIY
             statementsElements.Clear();
             librarys.Clear();
             references.Clear();
-            methodStatementsElements.Clear();
-            caseElements.Clear();
-            triggerEvents.Clear();
-            startTrigger = null;
-            addedBattryVariable = false;
         }
 
         private XmlElement CreateComponentReferenec(ComponentEntity entity)

@@ -12,22 +12,6 @@ namespace Evritra.Briratec.DIY.Utilities
         private static readonly Stack<IActionCommand> RedoStack = new Stack<IActionCommand>();
 
         /// <summary>
-        /// Gets a value indicating whether there is an edit to undo.
-        /// </summary>
-        public static bool CanUndo
-        {
-            get { return UndoStack.Count > 0; }
-        }
-
-        /// <summary>
-        /// Gets a value indicating whether there is an undone edit to redo.
-        /// </summary>
-        public static bool CanRedo
-        {
-            get { return RedoStack.Count > 0; }
-        }
-
-        /// <summary>
         /// Records an edit that has been done; the undone edits can no longer be redone.
         /// </summary>
         /// <param name="command">The edit</param>

@@ -118,8 +118,6 @@ namespace Evritra.Briratec.DIY
             List<DragElementExt> listDrag = this.ItemsSource as List<DragElementExt>;
             foreach (DragElementExt ext in listDrag)
             {
-                // an absent dependency clears IsUsing before the item is allowed or blocked (the later call keeps its tooltip)
-                SetDependencySoft(ext.Component, ext);
                 ContentPresenter cp = VisualTreeHelper.GetParent(ext) as ContentPresenter;
                 if (cp != null)
                 {
