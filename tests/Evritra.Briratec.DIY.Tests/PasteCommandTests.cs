@@ -3,6 +3,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Evritra.Briratec.DIY.Commands;
+using Evritra.Briratec.DIY.Utilities;
 using Xunit;
 
 namespace Evritra.Briratec.DIY.Tests
@@ -17,7 +18,7 @@ namespace Evritra.Briratec.DIY.Tests
     {
         private static WorkItemValue Item(string id, double left, double top, int index, params WorkItemValue[] children)
         {
-            return new WorkItemValue { ComponentID = id, ComponentName = "Sleep", Left = left, Top = top, ConnectorStubIndex = index, WorkItemList = children.ToList() };
+            return new WorkItemValue { ComponentID = id, ComponentName = "Sleep", Left = left, Top = top, ConnectorStubIndex = index, EntityData = new SleepEntity { Second = 3 }, WorkItemList = children.ToList() };
         }
 
         private static IEnumerable<WorkItemValue> All(IEnumerable<WorkItemValue> items)
@@ -26,21 +27,26 @@ namespace Evritra.Briratec.DIY.Tests
         }
 
         [Fact]
-        public void PastedChainStartsAtThePastePointWithNewIds()
+        public void PastedChainStartsAtThePastePointWithNewIdsAndOwnSettings()
         {
             var copied = new List<WorkItemValue>
             {
                 Item("a", 200, 120, -1, Item("b", 320, 150, -1, Item("c", 260, 300, -1)))
             };
 
-            new PasteCommand(copied, 50, 40);
+            // as the main view pastes: a clone of what was copied
+            var list = copied.Clone();
+            new PasteCommand(list, 50, 40);
 
-            var pasted = All(copied).ToList();
+            var pasted = All(list).ToList();
             Assert.Equal(new[] { 50d, 170d, 110d }, pasted.Select(i => i.Left));
             Assert.Equal(new[] { 40d, 70d, 220d }, pasted.Select(i => i.Top));
             var ids = pasted.Select(i => i.ComponentID).ToList();
             Assert.Empty(ids.Intersect(new[] { "a", "b", "c" }));
             Assert.Equal(3, ids.Distinct().Count());
+            Assert.Equal(new[] { "a", "b", "c" }, All(copied).Select(i => i.ComponentID));
+            Assert.Equal(3, ((SleepEntity)pasted[2].EntityData).Second);
+            Assert.NotSame(All(copied).Last().EntityData, pasted[2].EntityData);
         }
 
         [Fact]

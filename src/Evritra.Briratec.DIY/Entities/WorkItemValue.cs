@@ -1,5 +1,6 @@
 using Evritra.Briratec.DIY.SpreadControlUnits;
 using Evritra.Briratec.DIY.Utilities;
+using Evritra.Briratec.Entity;
 using Evritra.Briratec.Entity.Enums;
 using System;
 using System.Collections.Generic;
@@ -27,7 +28,7 @@ namespace Evritra.Briratec.DIY
 
         public object Clone()
         {
-            return new WorkItemValue() { ComponentID = ComponentID, ComponentName = ComponentName, Left = Left, Top = Top, ConnectorStubIndex = ConnectorStubIndex, EntityData = EntityData, WorkItemList = WorkItemList.Clone() };
+            return new WorkItemValue() { ComponentID = ComponentID, ComponentName = ComponentName, Left = Left, Top = Top, ConnectorStubIndex = ConnectorStubIndex, EntityData = EntityData == null ? null : EntityHelper.BinaryDeserialize<SpreadUnitEntitiesBase>(EntityHelper.BinarySerialize(EntityData)), WorkItemList = WorkItemList.Clone() };
         }
 
         #endregion
