@@ -55,13 +55,8 @@ namespace Evritra.Briratec.DIY.Commands
                     else
                         con.Sink = Stub1;
 
-                    int connCount = Stub1.Connections.Count;
-
                     Stub1.RegisterConnectingConnectorStub(StaticConnectorStub);
                     Stub2.UnRegisterConnectingConnectorStub(StaticConnectorStub);
-
-                    if (connCount > 1)
-                        WorkspaceHelper.RemoveConnection(Stub1, Stub1);
                 }
                 else
                 {

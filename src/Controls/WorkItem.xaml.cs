@@ -154,6 +154,8 @@ namespace Evritra.Briratec.DIY.Controls
                 OutputConnectorStub.ParentWorkItem = this;
                 OutputConnectorStub.SerialIndex = -1;
                 OutputConnectorStub.ConnectorFunction = ConnectorFunction.Output;
+                Item_InputConnectorDecorator.Visibility = Component.InputConnectorVisible ? Visibility.Visible : Visibility.Collapsed;
+                Item_OutputConnectorDecorator.Visibility = Component.OutputConnectorVisible ? Visibility.Visible : Visibility.Collapsed;
 
                 if (Constants.MainSettings.IsToolTip)
                 {
@@ -427,26 +429,26 @@ namespace Evritra.Briratec.DIY.Controls
             var workItem = d as WorkItem;
             if ((bool)e.NewValue)
             {
-                var bitmapEffect = new OuterGlowBitmapEffect()
+                var bitmapEffect = new DropShadowEffect()
                 {
-                    GlowSize = 6,
-                    Noise = 0,
+                    BlurRadius = 6,
+                    ShadowDepth = 0,
                     Opacity = 0.9
                 };
                 if (workItem.Component.ElementType == ElementType.Wait) 
                 {
-                    bitmapEffect.GlowColor = System.Windows.Media.Colors.White;
+                    bitmapEffect.Color = System.Windows.Media.Colors.White;
                 }
                 else
                 {
-                    bitmapEffect.GlowColor = System.Windows.Media.Colors.Orange;
+                    bitmapEffect.Color = System.Windows.Media.Colors.Orange;
                 }
-                workItem.item_Grid.BitmapEffect = bitmapEffect;
+                workItem.item_Grid.Effect = bitmapEffect;
                 MenuItemCollectionController.EnableDelete();
             }
             else
             {
-                workItem.item_Grid.BitmapEffect = null;
+                workItem.item_Grid.Effect = null;
                 MenuItemCollectionController.DisableDelete();
             }
         }

@@ -54,6 +54,11 @@ namespace Evritra.Briratec.DIY.SpreadControlls
                 continueConnectorStub.EntityData = null;
                 continueConnectorStub.SerialIndex = -2;
             }
+            else
+            {
+                btnAdd.Visibility = Visibility.Collapsed;
+                continueConnectorStub.Visibility = Visibility.Collapsed;
+            }
 
             this.Component = component;
             this.containerGrid.DataContext = component;
@@ -146,7 +151,10 @@ namespace Evritra.Briratec.DIY.SpreadControlls
             {
                 spreadUnitBase.ConnectorStub.SetConnectorStubBackground(connectType);
             }
-            continueConnectorStub.Visibility = visibility;
+            if (Component.IsMultiple)
+            {
+                continueConnectorStub.Visibility = visibility;
+            }
         }
 
        

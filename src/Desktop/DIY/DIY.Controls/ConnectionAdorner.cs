@@ -125,7 +125,7 @@ namespace Evritra.Briratec.DIY
                 // two situations here, one to one item, or to another item
                 if (hitWorkItem == originWorkItem)
                 {
-                    if (ValidateConnectionHelper.ValidateConnection(hit, source, false))
+                    if (hit != origin && ValidateConnectionHelper.ValidateConnection(hit, source, false))
                     {
                         IActionCommand applyNewConnectionCommand = new ReConnectCommand()
                         {
