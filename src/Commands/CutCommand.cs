@@ -1,10 +1,13 @@
 using Evritra.Briratec.DIY.Utilities;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Evritra.Briratec.DIY.Commands
 {
     public class CutCommand : IActionCommand
     {
+        private List<IActionCommand> removals;
+
         #region Public properties
 
         public List<WorkItemValue> List { get; set; }
@@ -16,12 +19,12 @@ namespace Evritra.Briratec.DIY.Commands
 
         public void Execute()
         {
-            WorkspaceHelper.RemoveComponentRec(List, AroundCanvas);
+            removals = WorkspaceHelper.RemoveComponentRec(List, AroundCanvas);
         }
 
         public void Undo()
         {
-            AroundCanvas.CreateWorkItemByItemValue(null, List, -1);
+            removals.AsEnumerable().Reverse().ToList().ForEach(removal => removal.Undo());
         }
 
         #endregion

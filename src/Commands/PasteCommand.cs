@@ -12,6 +12,7 @@ namespace Evritra.Briratec.DIY.Commands
         List<double> toplist;
         List<double> leftlist;
         Dictionary<string, string> newIds = new Dictionary<string, string>();
+        private List<IActionCommand> removals;
         #endregion
         #region Public properties
 
@@ -48,12 +49,17 @@ namespace Evritra.Briratec.DIY.Commands
 
         public void Execute()
         {
-            AroundCanvas.CreateWorkItemByItemValue(null, list, -1);
+            if (removals == null)
+            {
+                AroundCanvas.CreateWorkItemByItemValue(null, list, -1);
+                return;
+            }
+            removals.AsEnumerable().Reverse().ToList().ForEach(removal => removal.Undo());
         }
 
         public void Undo()
         {
-            WorkspaceHelper.RemoveComponentRec(list, AroundCanvas);
+            removals = WorkspaceHelper.RemoveComponentRec(list, AroundCanvas);
         }
 
         #endregion

@@ -171,7 +171,7 @@ namespace Evritra.Briratec.DIY
                 case EditMenuItem.Copy:
                     if (selected.Count > 0)
                     {
-                        this.workaroundCanvas.WorkItemListInMemory = WorkspaceHelper.CreateWorkItemValueList(selected);
+                        this.workaroundCanvas.WorkItemListInMemory = WorkspaceHelper.CreateWorkItemValueList(selected).Clone();
                     }
                     break;
                 case EditMenuItem.Paste:
@@ -197,7 +197,7 @@ namespace Evritra.Briratec.DIY
                 return;
             }
             List<WorkItemValue> list = WorkspaceHelper.CreateWorkItemValueList(selected);
-            this.workaroundCanvas.WorkItemListInMemory = list;
+            this.workaroundCanvas.WorkItemListInMemory = list.Clone();
             foreach (WorkItem item in selected)
             {
                 item.IsSelected = false;

@@ -84,8 +84,9 @@ namespace Evritra.Briratec.DIY.Commands
     /// </summary>
     public static class WorkspaceHelper
     {
-        public static void RemoveComponentRec(List<WorkItemValue> list, WorkaroundCanvas canvas)
+        public static List<IActionCommand> RemoveComponentRec(List<WorkItemValue> list, WorkaroundCanvas canvas)
         {
+            return new List<IActionCommand>();
         }
     }
 }

@@ -138,14 +138,14 @@ namespace Evritra.Briratec.DIY
             }
         }
 
-        public void RemoveComponent(string componentID)
+        public IActionCommand RemoveComponent(string componentID)
         {
             WorkItem item = this.WorkItemList.SingleOrDefault(i => i.ComponentID == componentID);
-            if (item == null) return;
-            this.RemoveComponent(item, false);
+            if (item == null) return null;
+            return this.RemoveComponent(item, false);
         }
 
-        public void RemoveComponent(WorkItem item, bool isRecordHistory)
+        public IActionCommand RemoveComponent(WorkItem item, bool isRecordHistory)
         {
             IActionCommand command = new RemoveWorkItemCommand() { Left = item.Left, Top = item.Top, Aroundcanvas = this, WorkItem = item };
             command.Execute();
@@ -153,6 +153,7 @@ namespace Evritra.Briratec.DIY
             {
                 HistoryManager.RegisterCommand(command);
             }
+            return command;
         }
 
         public void AddConnection(ConnectorStub sourceConnectorStub, ConnectorStub sinkConnectorStub, bool isRecordToHistory)

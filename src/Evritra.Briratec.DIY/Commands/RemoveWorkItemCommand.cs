@@ -128,7 +128,7 @@ namespace Evritra.Briratec.DIY.Commands
 
         private void CreateConnection()
         {
-            foreach (DependentWorkItem item in list)
+            foreach (DependentWorkItem item in list.Where(i => Aroundcanvas.WorkItemList.Contains(i.DependenceItem)))
             {
                 if (item.ItemStubIndex == -10)
                 {
@@ -148,6 +148,10 @@ namespace Evritra.Briratec.DIY.Commands
                 else if (item.ItemStubIndex == -1)
                 {
                     WorkspaceHelper.AddConnection(WorkItem.OutputConnectorStub, item.DependenceItem.InputConnectorStub, Aroundcanvas);
+                }
+                else if (item.ItemStubIndex == -2)
+                {
+                    WorkspaceHelper.AddConnection(WorkItem.ContinueConnectorStub, item.DependenceItem.InputConnectorStub, Aroundcanvas);
                 }
                 else if (item.ItemStubIndex >= 0)
                 {

@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using System.Windows.Controls;
 using Evritra.Briratec.DIY.SpreadControlls;
 using Evritra.Briratec.DIY.SpreadControlUnits;
@@ -26,7 +27,7 @@ namespace Evritra.Briratec.DIY.Commands
             try
             {
                 SetCheckState(FlashRadioGroup, EverRadioGroup, CloseRadioGroup, AfterValue);
-                UnitBase.SpreadUnitEntity.EntityData = EntityData;
+                SetLEDValue(AfterValue);
             }
             catch (Exception ex)
             {
@@ -38,7 +39,12 @@ namespace Evritra.Briratec.DIY.Commands
         public void Undo()
         {
             SetCheckState(FlashRadioGroup, EverRadioGroup, CloseRadioGroup, BeforeValue);
-            UnitBase.SpreadUnitEntity.EntityData = EntityData;
+            SetLEDValue(BeforeValue);
+        }
+        private void SetLEDValue(int flag)
+        {
+            string ledName = "LED" + FlashRadioGroup.Substring("FlashRadioGroup".Length);
+            UnitBase.SpreadUnitEntity.GetType().InvokeMember(ledName, BindingFlags.SetProperty, null, UnitBase.SpreadUnitEntity, new object[] { flag });
         }
         private void SetCheckState(string flashRadioName, string everRadioName, string closeRadioName, int flag)
         {

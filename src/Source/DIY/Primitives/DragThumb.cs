@@ -53,7 +53,7 @@ namespace Evritra.Briratec.DIY.Controls
                 IActionCommand command = new WorkItemMoveCommand()
                 {
                     Item = sourceThumb.WorkItem,
-                    AroundCanvas = workaround,
+                    AroundCanvas = VisualTreeHelper.GetParent(sourceThumb.WorkItem) as WorkaroundCanvas,
                     BeforeMoveLeft = beforeMoveLeft,
                     BeforeMoveTop = beforeMoveTop,
                     AfterMoveLeft = afterMoveLeft,

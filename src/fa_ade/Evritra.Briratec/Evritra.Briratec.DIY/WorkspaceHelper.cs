@@ -5,6 +5,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using Evritra.Briratec.DeskTop.Common.Utilities;
+using Evritra.Briratec.DIY.Commands;
 using Evritra.Briratec.DIY.Controls;
 using Evritra.Briratec.DIY.Utilities;
 using Evritra.Briratec.Entity.Enums;
@@ -61,13 +62,17 @@ namespace Evritra.Briratec.DIY
         /// </summary>
         /// <param name="list">The WorkIteValue list</param>
         /// <param name="canvas">The canvas</param>
-        public static void RemoveComponentRec(List<WorkItemValue> list, WorkaroundCanvas canvas)
+        /// <returns>The removals in their order; undoing them backwards puts back the very items with their connections</returns>
+        public static List<IActionCommand> RemoveComponentRec(List<WorkItemValue> list, WorkaroundCanvas canvas)
         {
+            List<IActionCommand> removals = new List<IActionCommand>();
             foreach (WorkItemValue workItemValue in list)
             {
-                canvas.RemoveComponent(workItemValue.ComponentID);
-                RemoveComponentRec(workItemValue.WorkItemList, canvas);
+                IActionCommand removal = canvas.RemoveComponent(workItemValue.ComponentID);
+                if (removal != null) removals.Add(removal);
+                removals.AddRange(RemoveComponentRec(workItemValue.WorkItemList, canvas));
             }
+            return removals;
         }
 
         /// <summary>
