@@ -127,6 +127,16 @@ namespace Evritra.Briratec.DIY.Tests
         }
 
         [Fact]
+        public void StandByCarriesItsMinutesInSeconds()
+        {
+            var script = this.Apply(new DIYBusinessManager(), Item("d", "DisplayScreen", 1, new SpreadUnitEntitiesBase { EntityData = 1 },
+                Item("s", "StandBy", 0, new SleepEntity { Second = 5 })));
+
+            Assert.Equal("<function name=\"Evritra.EnergyManagement.EnergyManagementLibrary.StandBy\"><para>300</para></function>",
+                script.SelectSingleNode("//statements/if/case/statements").InnerXml);
+        }
+
+        [Fact]
         public void EmptyDiagramWritesNothing()
         {
             new DIYBusinessManager().ApplyActionScript(new List<WorkItemValue>(), this.scriptPath);

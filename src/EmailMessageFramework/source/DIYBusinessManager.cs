@@ -940,6 +940,11 @@ namespace Evritra.Briratec.DIY
                             ac = !ac;
                             break;
                         }
+                    case ComponentType.StandBy:
+                        {
+                            xmlElement2.AppendChild(CreateParaElement((entityData as SleepEntity).Second * 60d));
+                            break;
+                        }
                     case ComponentType.AutoPhoto:
                         {
                             xmlElement2.AppendChild(CreateParaElement(entityData.EntityData.ToString().Replace("\\", "\\\\")));

@@ -170,7 +170,7 @@ namespace Evritra.Briratec.DIY.SpreadControlls
                     if (entity == null)
                         entity = new LockDesktopNotificationEntity { IsLocked = 0, Second = 10 };
                     else
-                        entity = entityData as LockDesktopNotificationEntity;
+                        entity.IsLocked = 0;
                     SpreadUnitBase unitShow = new LockDesktopNotificationUnit(this, entity);
 
                     entity.IsLocked = 1;
