@@ -1,6 +1,5 @@
 using Evritra.Briratec.DIY.Utilities;
 using System.Collections.Generic;
-using System.Linq;
 
 namespace Evritra.Briratec.DIY.Commands
 {
@@ -24,7 +23,7 @@ namespace Evritra.Briratec.DIY.Commands
 
         public void Undo()
         {
-            removals.AsEnumerable().Reverse().ToList().ForEach(removal => removal.Undo());
+            removals.ForEach(removal => removal.Undo());
         }
 
         #endregion

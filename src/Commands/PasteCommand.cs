@@ -52,9 +52,11 @@ namespace Evritra.Briratec.DIY.Commands
             if (removals == null)
             {
                 AroundCanvas.CreateWorkItemByItemValue(null, list, -1);
-                return;
             }
-            removals.AsEnumerable().Reverse().ToList().ForEach(removal => removal.Undo());
+            else
+            {
+                removals.ForEach(removal => removal.Undo());
+            }
         }
 
         public void Undo()

@@ -62,15 +62,15 @@ namespace Evritra.Briratec.DIY
         /// </summary>
         /// <param name="list">The WorkIteValue list</param>
         /// <param name="canvas">The canvas</param>
-        /// <returns>The removals in their order; undoing them backwards puts back the very items with their connections</returns>
+        /// <returns>The removals, the last first; undoing them in this order puts back the very items with their connections</returns>
         public static List<IActionCommand> RemoveComponentRec(List<WorkItemValue> list, WorkaroundCanvas canvas)
         {
             List<IActionCommand> removals = new List<IActionCommand>();
             foreach (WorkItemValue workItemValue in list)
             {
                 IActionCommand removal = canvas.RemoveComponent(workItemValue.ComponentID);
-                if (removal != null) removals.Add(removal);
-                removals.AddRange(RemoveComponentRec(workItemValue.WorkItemList, canvas));
+                if (removal != null) removals.Insert(0, removal);
+                removals.InsertRange(0, RemoveComponentRec(workItemValue.WorkItemList, canvas));
             }
             return removals;
         }
