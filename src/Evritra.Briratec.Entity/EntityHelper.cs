@@ -1,4 +1,8 @@
+using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 
 namespace Evritra.Briratec.Entity
@@ -37,7 +41,35 @@ namespace Evritra.Briratec.Entity
             }
             using (var stream = new MemoryStream(data))
             {
-                return (T)new BinaryFormatter().Deserialize(stream);
+                return (T)new BinaryFormatter { Binder = new EntityBinder() }.Deserialize(stream);
+            }
+        }
+
+        /// <summary>
+        /// Lets only the types that entities are made of be read: this assembly's, and plain values and lists of them.
+        /// </summary>
+        private sealed class EntityBinder : SerializationBinder
+        {
+            private static readonly Type[] ValueTypes = { typeof(string), typeof(DateTime), typeof(TimeSpan), typeof(decimal) };
+
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                var type = Type.GetType(typeName + ", " + assemblyName, true);
+                if (!IsEntityPart(type))
+                {
+                    throw new SerializationException("Not an entity type: " + typeName);
+                }
+                return type;
+            }
+
+            private static bool IsEntityPart(Type type)
+            {
+                if (type.IsGenericType)
+                {
+                    var definition = type.GetGenericTypeDefinition();
+                    return (definition == typeof(List<>) || definition == typeof(Nullable<>)) && type.GetGenericArguments().All(IsEntityPart);
+                }
+                return type.Assembly == typeof(EntityHelper).Assembly || type.IsPrimitive || ValueTypes.Contains(type);
             }
         }
     }

@@ -137,6 +137,31 @@ namespace Evritra.Briratec.DIY.Tests
         }
 
         [Fact]
+        public void UserTextWithQuotesOrAmpersandsStaysInsideItsLiteral()
+        {
+            var person = new VerifyIsSamePersonEntity { ValidateResult = true, FirstPersonPhoto = @"C:\a&b.jpg", SecondPersonPhoto = @"C:\c.jpg" };
+            var mail = new SendMailEntity { MailToAddr = "a@b.c", MailSubject = "Say \"hi\"", MailContent = "WallPaperSWOrder" };
+
+            var script = this.Apply(new DIYBusinessManager(), Item("s", "StartApp", 0, null,
+                Item("p", "VerifyIsSamePerson", 0, person, Item("m", "SendMail", 0, mail))));
+
+            Assert.Equal("\"C:\\\\a&b.jpg\"", script.SelectSingleNode("//case/para/function/para").InnerText);
+            Assert.Equal(new[] { "\"a@b.c\"", "\"Say \\\"hi\\\"\"", "\"WallPaperSWOrder\"", "\"\"" },
+                script.SelectNodes("//case/statements/function/para").Cast<XmlNode>().Select(n => n.InnerText));
+        }
+
+        [Fact]
+        public void SecondScriptOfOneManagerMatchesAFreshOne()
+        {
+            var battery = Item("b", "Battery", 0, new BatteryEntity { LowerValue = 0, UpperValue = 20 },
+                Item("a", "AdjustBrightness", 0, new SpreadUnitEntitiesBase { EntityData = false }));
+            var business = new DIYBusinessManager();
+            this.Apply(business, Item("s", "StartApp", 0, null, Item("v", "AdjustSpeakerVolume", 0, new SpreadUnitEntitiesBase { EntityData = true })), battery);
+
+            Assert.Equal(this.Apply(new DIYBusinessManager(), battery).OuterXml, this.Apply(business, battery).OuterXml);
+        }
+
+        [Fact]
         public void EmptyDiagramWritesNothing()
         {
             new DIYBusinessManager().ApplyActionScript(new List<WorkItemValue>(), this.scriptPath);

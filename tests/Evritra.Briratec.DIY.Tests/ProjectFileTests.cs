@@ -1,9 +1,13 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
 using Evritra.Briratec.Common.Constants;
 using Evritra.Briratec.DeskTop.Common.Utilities;
+using Evritra.Briratec.Entity;
 using Xunit;
 
 namespace Evritra.Briratec.DIY.Tests
@@ -102,12 +106,34 @@ namespace Evritra.Briratec.DIY.Tests
         }
 
         [Fact]
-        public void ProjectFileWhoseDataIsNotHexIsRefused()
+        public void PositionsLoadBackUnderACommaDecimalCulture()
+        {
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                var loaded = this.SaveAndLoad(new List<WorkItemValue> { Item("e", "StartEMC", -1, null) });
+
+                Assert.Equal(new[] { 12.5, 340.75 }, new[] { loaded[0].Left, loaded[0].Top });
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
+        }
+
+        [Fact]
+        public void ProjectFileWhoseDataIsNotAnEntityIsRefused()
         {
             string path = Path.Combine(this.folder, "broken.project");
-            File.WriteAllText(path, "<Items><Item ID=\"a\" Name=\"SendMail\" Top=\"0\" Left=\"0\" Data=\"ZZ\" Index=\"0\" /></Items>");
+            string item = "<Items><Item ID=\"a\" Name=\"SendMail\" Top=\"0\" Left=\"0\" Data=\"{0}\" Index=\"0\" /></Items>";
+            File.WriteAllText(path, string.Format(item, "ZZ"));
 
             Assert.Throws<FormatException>(() => XMLDataHelper.LoadUserWorkaroundXML(path));
+
+            File.WriteAllText(path, string.Format(item, BitConverter.ToString(EntityHelper.BinarySerialize(new ArrayList { 1 })).Replace("-", string.Empty)));
+
+            Assert.Throws<SerializationException>(() => XMLDataHelper.LoadUserWorkaroundXML(path));
         }
 
         [Fact]

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Security;
 using System.Xml;
 using Evritra.Briratec.Common;
 using Evritra.Briratec.Entity;
@@ -253,6 +254,12 @@ namespace Evritra.Briratec.DIY
             statementsElements.Clear();
             librarys.Clear();
             references.Clear();
+            methodStatementsElements.Clear();
+            caseElements.Clear();
+            triggerEvents.Clear();
+            startTrigger = null;
+            addedBattryVariable = false;
+            battryVariable = 0;
         }
 
         private XmlElement CreateComponentReferenec(ComponentEntity entity)
@@ -744,7 +751,7 @@ namespace Evritra.Briratec.DIY
                     if (entityData != null && (entityData as VerifyIsSamePersonEntity).ValidateResult)
                     {
                         elementExprsion = document.CreateElement("para");
-                        expresionValue = "<function name=\"Evritra.Veriface.VerifaceLibrary.VerifyIsSamePersonWithTwoImage\"><para>\"" + ((entityData as VerifyIsSamePersonEntity).FirstPersonPhoto).Replace("\\", "\\\\") + "\"</para>";
+                        expresionValue = "<function name=\"Evritra.Veriface.VerifaceLibrary.VerifyIsSamePersonWithTwoImage\"><para>\"" + SecurityElement.Escape(((entityData as VerifyIsSamePersonEntity).FirstPersonPhoto).Replace("\\", "\\\\")) + "\"</para>";
 
                         //自动截图
                         if ((entityData as VerifyIsSamePersonEntity).IsAutoAttachment && this.tempWorkItem.ComponentName == ComponentType.Outbox.ToString())
@@ -766,7 +773,7 @@ namespace Evritra.Briratec.DIY
                         {
                             expresionValue = expresionValue +
                                      "<para>" + "\"" +
-                                         ((entityData as VerifyIsSamePersonEntity).SecondPersonPhoto).Replace("\\", "\\\\")
+                                         SecurityElement.Escape(((entityData as VerifyIsSamePersonEntity).SecondPersonPhoto).Replace("\\", "\\\\"))
                                      + "\"" + "</para>"+
                                     "<para>Evritra.Veriface.FAR_Acceptable_Rate.FAR_HIGHER</para></function>==true";
                         }
@@ -778,7 +785,7 @@ namespace Evritra.Briratec.DIY
                     if (entityData != null && (entityData as VerifyIsSamePersonEntity).ValidateResult)
                     {
                         elementExprsion = document.CreateElement("para");
-                        expresionValue = "<function name=\"Evritra.Veriface.VerifaceLibrary.VerifyFaceFeatureCode\"><para>\"" + Convert.ToString((entityData as VerifyFaceFeatureEntity).FirstPersonPhoto).Replace("\\", "\\\\") + "\"" + "</para>";
+                        expresionValue = "<function name=\"Evritra.Veriface.VerifaceLibrary.VerifyFaceFeatureCode\"><para>\"" + SecurityElement.Escape(Convert.ToString((entityData as VerifyFaceFeatureEntity).FirstPersonPhoto).Replace("\\", "\\\\")) + "\"" + "</para>";
 
                         //自动截图
                         if ((entityData as VerifyFaceFeatureEntity).IsAutoAttachment && this.tempWorkItem.ComponentName == ComponentType.Outbox.ToString())
@@ -802,7 +809,7 @@ namespace Evritra.Briratec.DIY
 
                             expresionValue = expresionValue +
                                      "<para>" + "\"" +
-                                         Convert.ToString((entityData as VerifyFaceFeatureEntity).SecondPersonPhoto).Replace("\\", "\\\\")
+                                         SecurityElement.Escape(Convert.ToString((entityData as VerifyFaceFeatureEntity).SecondPersonPhoto).Replace("\\", "\\\\"))
                                      + "\"" + "</para>"+
                                     "<para>Evritra.Veriface.FAR_Acceptable_Rate.FAR_HIGHER</para></function>==true"; 
                         }
@@ -834,7 +841,7 @@ namespace Evritra.Briratec.DIY
                         }
                         else
                         {
-                            expresionValue = expresionValue + "<para>" + "\"" + Convert.ToString((entityData as HasFaceInImageEntity).PhotoImagePath).Replace("\\", "\\\\") + "\"" + "</para><para>Evritra.Veriface.FAR_Acceptable_Rate.FAR_HIGHER</para></function>==true";
+                            expresionValue = expresionValue + "<para>" + "\"" + SecurityElement.Escape(Convert.ToString((entityData as HasFaceInImageEntity).PhotoImagePath).Replace("\\", "\\\\")) + "\"" + "</para><para>Evritra.Veriface.FAR_Acceptable_Rate.FAR_HIGHER</para></function>==true";
                         }
 
                         elementExprsion.InnerXml = expresionValue;
@@ -999,13 +1006,13 @@ namespace Evritra.Briratec.DIY
             }
             if (paraValue is string)
             {
-                if (paraValue.ToString().Contains("WallPaperSWOrder"))
+                if (paraValue.ToString().StartsWith("Evritra.SlideBarNav.WallPaperSWOrder."))
                 {
                     element.InnerText = paraValue.ToString();
                 }
                 else
                 {
-                    element.InnerText = "\"" + paraValue + "\"";
+                    element.InnerText = "\"" + paraValue.ToString().Replace("\"", "\\\"") + "\"";
                 }
             }
             else if (paraValue is List<int>)

@@ -167,13 +167,13 @@ namespace Evritra.Briratec.DIY
             }
             if (paraValue is string)
             {
-                if (paraValue.ToString().Contains("WallPaperSWOrder"))
+                if (paraValue.ToString().StartsWith("Evritra.SlideBarNav.WallPaperSWOrder."))
                 {
                     para.InnerText = paraValue.ToString();
                 }
                 else
                 {
-                    para.InnerText = "\"" + paraValue + "\"";
+                    para.InnerText = "\"" + paraValue.ToString().Replace("\"", "\\\"") + "\"";
                 }
             }
             else if (paraValue is List<int>)

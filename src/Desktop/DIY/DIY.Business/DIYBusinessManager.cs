@@ -38,7 +38,7 @@ namespace Evritra.Briratec.DIY
                     {
                         if (action.ComponentType == ComponentType.SlideBar || action.ComponentType == ComponentType.ScrollBar)
                         {
-                            entity.EntityData = "toRight";
+                            entity = new SpreadUnitEntitiesBase { EntityData = "toRight" };
                         }
                         else
                         {
@@ -102,7 +102,7 @@ namespace Evritra.Briratec.DIY
                         {
                             if (action.ComponentType == ComponentType.SlideBar || action.ComponentType == ComponentType.ScrollBar)
                             {
-                                entity.EntityData = "toRight";
+                                entity = new SpreadUnitEntitiesBase { EntityData = "toRight" };
                             }
                             else
                             {

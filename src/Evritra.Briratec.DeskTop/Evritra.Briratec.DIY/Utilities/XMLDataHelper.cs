@@ -393,8 +393,8 @@ namespace Evritra.Briratec.DIY
         {
             string id = element.Attribute("ID").Value;
             string name = element.Attribute("Name").Value;
-            double top = Convert.ToDouble(element.Attribute("Top").Value);
-            double left = Convert.ToDouble(element.Attribute("Left").Value);
+            double top = (double)element.Attribute("Top");
+            double left = (double)element.Attribute("Left");
             int index = Convert.ToInt32(element.Attribute("Index").Value);
             string data = element.Attribute("Data").Value;
 
