@@ -70,7 +70,7 @@ namespace Evritra.Briratec.DIY
                 MainView.Open(soft.ProjectPath);
             }
 
-            CommonValues.UseAnimationEffect = false;
+            CommonValues.UseAnimationEffect = true;
 
         }
 

@@ -203,7 +203,6 @@ namespace Evritra.Briratec.DIY
             //关联文件关联的软件传给Builder不能清空，需要手动保存或另保存过之后才能清空
             if (CommonValues.IsOpenWithArgs)
             {
-                CommonValues.IsOpenWithArgs = false;
                 var closeWindow = new PromptMessageWindow(LanguageResourceHelper.RetrieveValue("Builder_WorkSpace_SoftFromDesk"), PromptMessageMode.OKCancel);
                 var result = closeWindow.ShowDialog();
                 if (result != null && (bool)result)
@@ -221,6 +220,7 @@ namespace Evritra.Briratec.DIY
                             return;
                         }
                     }
+                    CommonValues.IsOpenWithArgs = false;
                 }
                 else
                 {
@@ -231,6 +231,8 @@ namespace Evritra.Briratec.DIY
             DownloadSoftware = GetDownloadedSoftwareObject();
 
             CheckImage();
+
+            IsSaveAndManage = false;
             //判断文件是否已存在
             if (File.Exists(Path.Combine(CommonPath.MyDevelopedProjectFilePath, DownloadSoftware.Name + ".project"))&&_softName!=DownloadSoftware.Name)
             {
@@ -277,7 +279,6 @@ namespace Evritra.Briratec.DIY
             //关联文件关联的软件传给Builder不能清空，需要手动保存或另保存过之后才能清空
             if (CommonValues.IsOpenWithArgs)
             {
-                CommonValues.IsOpenWithArgs = false;
                 var closeWindow = new PromptMessageWindow(LanguageResourceHelper.RetrieveValue("Builder_WorkSpace_SoftFromDesk"), PromptMessageMode.OKCancel);
                 var result = closeWindow.ShowDialog();
                 if (result != null && (bool)result)
@@ -295,6 +296,7 @@ namespace Evritra.Briratec.DIY
                             return;
                         }
                     }
+                    CommonValues.IsOpenWithArgs = false;
                 }
                 else
                 {

@@ -179,7 +179,7 @@ namespace Evritra.Briratec.DIY
         {
             get
             {
-                return this.ComponentExtention.Title;
+                return this.ComponentExtention != null ? this.ComponentExtention.Title : null;
             }
             set
             {

@@ -27,6 +27,7 @@ namespace Evritra.Briratec.DIY.SpreadControlUnits
             System.Windows.Controls.Button btn = attachContent.Template.FindName("btnAttach", attachContent) as System.Windows.Controls.Button;
             if (btn == null)
                 return;
+            this.Loaded -= AutoPhotoUnit_Loaded;
 
             btn.Click += (s, args) => {
                 FolderBrowserDialog fb = new FolderBrowserDialog();
@@ -36,6 +37,7 @@ namespace Evritra.Briratec.DIY.SpreadControlUnits
                     SpreadUnitEntity.EntityData = fb.SelectedPath;
                     FireWarranteeAction(ConnectorStub);
                 }
+                fb.Dispose();
             };
         }
 

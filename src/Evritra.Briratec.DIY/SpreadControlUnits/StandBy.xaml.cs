@@ -45,7 +45,7 @@ namespace Evritra.Briratec.DIY.SpreadControlUnits
             TextBox TbInput = sender as TextBox;
             string throughTime = TbInput.Text;
             #region 正则表达式
-            if (!Regex.IsMatch(throughTime, @"^[0-9]*$") || throughTime.Trim().Equals("0") || throughTime.Trim().Equals(""))
+            if (!Regex.IsMatch(throughTime, @"^[0-9]*$") || throughTime.Trim().TrimStart('0').Equals("") || throughTime.Trim().Equals(""))
             {
                 new PromptMessageWindow(LanguageResourceHelper.RetrieveValue("Builder_Component_Morethan0"), PromptMessageMode.Error).ShowDialog();
                 TbInput.Text = "5";

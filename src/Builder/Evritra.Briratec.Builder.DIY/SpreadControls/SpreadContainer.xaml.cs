@@ -297,8 +297,10 @@ namespace Evritra.Briratec.DIY.SpreadControlls
                 phoneOne.Tag = Application.Current.FindResource("Builder_SpreadControlUnits_Browse");
                 phoneOne.Style = Application.Current.FindResource("CustomOpenFileDialog") as Style;
                 containerPanel.Children.Add(phoneOne);
-                phoneOne.Loaded += delegate
+                RoutedEventHandler attachPhoneOne = null;
+                phoneOne.Loaded += attachPhoneOne = delegate
                 {
+                    phoneOne.Loaded -= attachPhoneOne;
                     object obj = phoneOne.Template.FindName("btnAttach", phoneOne);
                     (obj as Button).Click += (send, e2) =>
                     {
@@ -322,8 +324,10 @@ namespace Evritra.Briratec.DIY.SpreadControlls
                 phoneTwo.Tag = Application.Current.FindResource("Builder_SpreadControlUnits_Browse");
                 phoneTwo.Style = Application.Current.FindResource("CustomOpenFileDialog") as Style;
                 containerPanel.Children.Add(phoneTwo);
-                phoneTwo.Loaded += delegate
+                RoutedEventHandler attachPhoneTwo = null;
+                phoneTwo.Loaded += attachPhoneTwo = delegate
                 {
+                    phoneTwo.Loaded -= attachPhoneTwo;
                     object obj = phoneTwo.Template.FindName("btnAttach", phoneTwo);
                     (obj as Button).Click += (send, e2) =>
                     {
@@ -346,6 +350,7 @@ namespace Evritra.Briratec.DIY.SpreadControlls
                 chbGetAttachmentFromUpwardWorkItem.Margin = new Thickness(10, 10, 0, 0);
                 chbGetAttachmentFromUpwardWorkItem.Click += delegate(object send, RoutedEventArgs e)
                 {
+                    entityFalse.IsAutoAttachment = chbGetAttachmentFromUpwardWorkItem.IsChecked.Value;
                     if (chbGetAttachmentFromUpwardWorkItem.IsChecked.Value)
                     {
                         (phoneTwo.Template.FindName("borderText", phoneTwo) as Border).Background = new SolidColorBrush(Color.FromRgb(190, 190, 190));
@@ -398,8 +403,10 @@ namespace Evritra.Briratec.DIY.SpreadControlls
                 phoneOne.Tag = Application.Current.FindResource("Builder_SpreadControlUnits_Browse");
                 phoneOne.Style = Application.Current.FindResource("CustomOpenFileDialog") as Style;
                 containerPanel.Children.Add(phoneOne);
-                phoneOne.Loaded += delegate
+                RoutedEventHandler attachPhoneOne = null;
+                phoneOne.Loaded += attachPhoneOne = delegate
                 {
+                    phoneOne.Loaded -= attachPhoneOne;
                     object obj = phoneOne.Template.FindName("btnAttach", phoneOne);
                     (obj as Button).Click += (send, e2) =>
                     {
@@ -408,6 +415,7 @@ namespace Evritra.Briratec.DIY.SpreadControlls
                         if (result == true && result.HasValue)
                         {
                             entityTrue.PhotoImagePath = dialog.FileName;
+                            entityFalse.PhotoImagePath = dialog.FileName;
                         }
                     };
                 };
@@ -421,6 +429,7 @@ namespace Evritra.Briratec.DIY.SpreadControlls
                 chbGetAttachmentFromUpwardWorkItem.Margin = new Thickness(10, 10, 0, 0);
                 chbGetAttachmentFromUpwardWorkItem.Click += delegate(object send, RoutedEventArgs e)
                 {
+                    entityFalse.IsAutoAttachment = chbGetAttachmentFromUpwardWorkItem.IsChecked.Value;
                     if (chbGetAttachmentFromUpwardWorkItem.IsChecked.Value)
                     {
                         (phoneOne.Template.FindName("borderText", phoneOne) as Border).Background = new SolidColorBrush(Color.FromRgb(190, 190, 190));
@@ -477,8 +486,10 @@ namespace Evritra.Briratec.DIY.SpreadControlls
                 phoneOne.Tag = Application.Current.FindResource("Builder_SpreadControlUnits_Browse");
                 phoneOne.Style = Application.Current.FindResource("CustomOpenFileDialog") as Style;
                 containerPanel.Children.Add(phoneOne);
-                phoneOne.Loaded += delegate
+                RoutedEventHandler attachPhoneOne = null;
+                phoneOne.Loaded += attachPhoneOne = delegate
                 {
+                    phoneOne.Loaded -= attachPhoneOne;
                     object obj = phoneOne.Template.FindName("btnAttach", phoneOne);
                     (obj as Button).Click += (send, e2) =>
                     {
@@ -502,8 +513,10 @@ namespace Evritra.Briratec.DIY.SpreadControlls
                 phoneTwo.Tag = Application.Current.FindResource("Builder_SpreadControlUnits_Browse");
                 phoneTwo.Style = Application.Current.FindResource("CustomOpenFileDialog") as Style;
                 containerPanel.Children.Add(phoneTwo);
-                phoneTwo.Loaded += delegate
+                RoutedEventHandler attachPhoneTwo = null;
+                phoneTwo.Loaded += attachPhoneTwo = delegate
                 {
+                    phoneTwo.Loaded -= attachPhoneTwo;
                     object obj = phoneTwo.Template.FindName("btnAttach", phoneTwo);
                     (obj as Button).Click += (send, e2) =>
                     {
@@ -526,6 +539,7 @@ namespace Evritra.Briratec.DIY.SpreadControlls
                 chbGetAttachmentFromUpwardWorkItem.Margin = new Thickness(10, 10, 0, 0);
                 chbGetAttachmentFromUpwardWorkItem.Click += delegate(object send, RoutedEventArgs e)
                 {
+                    entityFalse.IsAutoAttachment = chbGetAttachmentFromUpwardWorkItem.IsChecked.Value;
                     if (chbGetAttachmentFromUpwardWorkItem.IsChecked.Value)
                     {
                         (phoneTwo.Template.FindName("borderText", phoneTwo) as Border).Background = new SolidColorBrush(Color.FromRgb(190, 190, 190));
@@ -706,7 +720,7 @@ namespace Evritra.Briratec.DIY.SpreadControlls
                 case ComponentType.ConditionReminder:
                     if (entityData == null)
                         entityData = new SpreadUnitEntitiesBase { EntityData = true };
-                    break;
+                    return;
                 case ComponentType.SetOpenBrowser:
                     if (entityData == null)
                         entityData = new SpreadUnitEntitiesBase { EntityData = string.Empty };

@@ -105,7 +105,7 @@ namespace Evritra.Briratec.DIY
             get 
             { 
                 List<DragElementExt> listDrag = this.ItemsSource as List<DragElementExt>;
-                return listDrag.TrueForAll(i => i.IsEnabled = true);
+                return listDrag.TrueForAll(i => i.IsEnabled == true);
             }
         }
 
@@ -261,6 +261,7 @@ namespace Evritra.Briratec.DIY
             if (keyRIC != null)
             {
                 IsRICExist = true;
+                keyRIC.Close();
             }
             else
             {
@@ -269,6 +270,7 @@ namespace Evritra.Briratec.DIY
             if (keyEM != null)
             {
                 IsEMExist = true;
+                keyEM.Close();
             }
             else
             {
@@ -277,6 +279,7 @@ namespace Evritra.Briratec.DIY
             if (keyMutiMedia != null)
             {
                 IsMutiMediaExist = true;
+                keyMutiMedia.Close();
             }
             else
             {

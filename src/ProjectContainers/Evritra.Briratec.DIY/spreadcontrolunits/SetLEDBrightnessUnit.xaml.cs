@@ -20,7 +20,9 @@ namespace Evritra.Briratec.DIY.SpreadControlUnits
             InitializeComponent();
             base.ConnectorStub = this.ConnectorStub;
 
-            this.Loaded += (sender, args) => {
+            RoutedEventHandler loaded = null;
+            this.Loaded += loaded = (sender, args) => {
+                this.Loaded -= loaded;
                 this.SetCheckState(FlashRadioGroup1, EverRadioGroup1, CloseRadioGroup1,objEntityData.LED1);
                 this.SetCheckState(FlashRadioGroup2, EverRadioGroup2, CloseRadioGroup2, objEntityData.LED2);
                 this.SetCheckState(FlashRadioGroup3, EverRadioGroup3, CloseRadioGroup3, objEntityData.LED3);

@@ -55,6 +55,10 @@ namespace Evritra.Briratec.DIY
 
         private void Button_Click(object sender, RoutedEventArgs e)
         {
+            if (string.IsNullOrEmpty(strFileName))
+            {
+                return;
+            }
             StreamToBytes();
         }
 

@@ -70,7 +70,7 @@ namespace Evritra.Briratec.DIY.SpreadControlUnits
             System.Windows.Controls.TextBox text = sender as TextBox;
             string time = text.Text;
             bool isNumeric = Regex.IsMatch(time, "^[0-9]*$");
-            if (!isNumeric || time.Trim().Equals("0") || time.Trim().Equals(""))
+            if (!isNumeric || time.Trim().TrimStart('0').Equals("") || time.Trim().Equals(""))
             {
                 new PromptMessageWindow(LanguageResourceHelper.RetrieveValue("Builder_Component_Morethan0"), PromptMessageMode.Warning).ShowDialog();
 

@@ -50,6 +50,7 @@ namespace Evritra.Briratec.DIY.SpreadControlUnits
                 this.MoveFocus(new TraversalRequest(FocusNavigationDirection.Next));
                 FireWarranteeAction(this.ConnectorStub);
             }
+            openDig.Dispose();
         }
 
         public string AttachContent

@@ -13,6 +13,7 @@ namespace Evritra.Briratec.DIY.SpreadControlUnits
         public SwitchUserUnit()
             : base()
         {
+            InitializeComponent();
         }
     }
 }
