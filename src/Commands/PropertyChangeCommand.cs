@@ -40,7 +40,7 @@ namespace Evritra.Briratec.DIY.Commands
         /// </summary>
         public void Execute()
         {
-            if (!BeforeValue.Equals(AfterValue))
+            if (!Equals(BeforeValue, AfterValue))
             {
                 this.Entity.IsChangedByCommand = true;
                 if (FieldName == "EntityData")
@@ -56,7 +56,7 @@ namespace Evritra.Briratec.DIY.Commands
         /// </summary>
         public void Undo()
         {
-            if (!BeforeValue.Equals(AfterValue))
+            if (!Equals(BeforeValue, AfterValue))
             {
                 this.Entity.IsChangedByCommand = true;
                 if (FieldName == "EntityData")

@@ -333,7 +333,10 @@ namespace Evritra.Briratec.DIY
                     layer.Add(_connectionAdorner);
                 }
             }
-            _connectionAdorner.Visibility = Visibility.Visible;
+            if (_connectionAdorner != null)
+            {
+                _connectionAdorner.Visibility = Visibility.Visible;
+            }
         }
 
         internal void HideAdorner()
@@ -389,8 +392,12 @@ namespace Evritra.Briratec.DIY
             #region 当最后一条连接线删除时，将流程的关系链接状态置为Cancel，防止误判为关闭
             if (!_isFirstLoaded)
             {
-                Sink.ParentWorkItem.ConnectionState = ConnectionType.Cancel;
-                Source.ParentWorkItem.ConnectionState = ConnectionType.Cancel;
+                Sink.Connections.Remove(this);
+                Source.Connections.Remove(this);
+                if (!Sink.ParentWorkItem.HasConnection)
+                    Sink.ParentWorkItem.ConnectionState = ConnectionType.Cancel;
+                if (!Source.ParentWorkItem.HasConnection)
+                    Source.ParentWorkItem.ConnectionState = ConnectionType.Cancel;
                 _isFirstLoaded = true;
             }
             #endregion
@@ -476,7 +483,7 @@ namespace Evritra.Briratec.DIY
             _bluredBallMatrixStoryboard.Stop(this);
             if (_connectionAdorner != null)
             {
-                WorkaroundCanvas designer = VisualTreeHelper.GetParent(this) as WorkaroundCanvas;
+                WorkaroundCanvas designer = _connectionAdorner.AdornedElement as WorkaroundCanvas;
 
                 if (designer != null)
                 {

@@ -29,5 +29,17 @@ namespace Evritra.Briratec.DIY.Tests
             HistoryManager.Redo();
             Assert.Equal("old", entity.MailSubject);
         }
+
+        [Fact]
+        public void ChangeFromNoValueIsAppliedAndUndone()
+        {
+            SendMailEntity entity = new SendMailEntity { MailSubject = null };
+            IActionCommand command = new CommonExtentionCommand { Entity = entity, FieldName = "MailSubject", BeforeValue = null, AfterValue = "new" };
+
+            command.Execute();
+            Assert.Equal("new", entity.MailSubject);
+            command.Undo();
+            Assert.Null(entity.MailSubject);
+        }
     }
 }

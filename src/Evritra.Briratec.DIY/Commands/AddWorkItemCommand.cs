@@ -43,6 +43,7 @@ namespace Evritra.Briratec.DIY.Commands
             Top = Canvas.GetTop(WorkItem);
             Aroundcanvas.Children.Remove(WorkItem);
             Aroundcanvas.WorkItemList.Remove(WorkItem);
+            Aroundcanvas.SelectedItems.Remove(WorkItem);
             RoutedEventArgs doubleClickEvent = new RoutedEventArgs(WorkaroundCanvas.ComponentRemovedEvent, WorkItem);
             Aroundcanvas.RaiseEvent(doubleClickEvent);
         }

@@ -45,7 +45,7 @@ namespace Evritra.Briratec.DIY.Controls
             double x = Canvas.GetLeft(sourceThumb.WorkItem);
             double y = Canvas.GetTop(sourceThumb.WorkItem);
 
-            if (beforeMoveLeft != (x + 5) || beforeMoveTop != (y + 5))
+            if (beforeMoveLeft != x || beforeMoveTop != y)
             {
                 afterMoveLeft = x;
                 afterMoveTop = y;
@@ -84,8 +84,8 @@ namespace Evritra.Briratec.DIY.Controls
                 double deltaHorizontal = Math.Max(-minLeft, e.HorizontalChange);
                 double deltaVertical = Math.Max(-minTop, e.VerticalChange);
 
-                Canvas.SetLeft(this.WorkItem, left + deltaHorizontal);
-                Canvas.SetTop(this.WorkItem, top + deltaVertical);
+                Canvas.SetLeft(this.WorkItem, (double.IsNaN(left) ? 0 : left) + deltaHorizontal);
+                Canvas.SetTop(this.WorkItem, (double.IsNaN(top) ? 0 : top) + deltaVertical);
 
                 workaround.InvalidateMeasure();
 
