@@ -137,9 +137,9 @@ namespace Evritra.Briratec.DIY.Tests
         }
 
         [Fact]
-        public void UserTextWithQuotesOrAmpersandsStaysInsideItsLiteral()
+        public void FaceCheckAfterStartKeepsPhotoPathsAndMailTextInsideTheirLiterals()
         {
-            var person = new VerifyIsSamePersonEntity { ValidateResult = true, FirstPersonPhoto = @"C:\a&b.jpg", SecondPersonPhoto = @"C:\c.jpg" };
+            var person = new VerifyIsSamePersonEntity { ValidateResult = true, IsAutoAttachment = true, FirstPersonPhoto = @"C:\a&b.jpg", SecondPersonPhoto = @"C:\c.jpg" };
             var mail = new SendMailEntity { MailToAddr = "a@b.c", MailSubject = "Say \"hi\"", MailContent = "WallPaperSWOrder" };
 
             var script = this.Apply(new DIYBusinessManager(), Item("s", "StartApp", 0, null,

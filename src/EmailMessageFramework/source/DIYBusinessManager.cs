@@ -260,6 +260,8 @@ namespace Evritra.Briratec.DIY
             startTrigger = null;
             addedBattryVariable = false;
             battryVariable = 0;
+            tempWorkItem = null;
+            ac = true;
         }
 
         private XmlElement CreateComponentReferenec(ComponentEntity entity)
@@ -754,7 +756,7 @@ namespace Evritra.Briratec.DIY
                         expresionValue = "<function name=\"Evritra.Veriface.VerifaceLibrary.VerifyIsSamePersonWithTwoImage\"><para>\"" + SecurityElement.Escape(((entityData as VerifyIsSamePersonEntity).FirstPersonPhoto).Replace("\\", "\\\\")) + "\"</para>";
 
                         //自动截图
-                        if ((entityData as VerifyIsSamePersonEntity).IsAutoAttachment && this.tempWorkItem.ComponentName == ComponentType.Outbox.ToString())
+                        if ((entityData as VerifyIsSamePersonEntity).IsAutoAttachment && this.tempWorkItem != null && this.tempWorkItem.ComponentName == ComponentType.Outbox.ToString())
                         {
                             XmlElement function = document.CreateElement("function");
                             function.SetAttribute("name", CacheHelper.RetrieveComponent(this.tempWorkItem.ComponentName).Function.FunctionName);
@@ -788,7 +790,7 @@ namespace Evritra.Briratec.DIY
                         expresionValue = "<function name=\"Evritra.Veriface.VerifaceLibrary.VerifyFaceFeatureCode\"><para>\"" + SecurityElement.Escape(Convert.ToString((entityData as VerifyFaceFeatureEntity).FirstPersonPhoto).Replace("\\", "\\\\")) + "\"" + "</para>";
 
                         //自动截图
-                        if ((entityData as VerifyFaceFeatureEntity).IsAutoAttachment && this.tempWorkItem.ComponentName == ComponentType.Outbox.ToString())
+                        if ((entityData as VerifyFaceFeatureEntity).IsAutoAttachment && this.tempWorkItem != null && this.tempWorkItem.ComponentName == ComponentType.Outbox.ToString())
                         {
                             XmlElement function = document.CreateElement("function");
                             function.SetAttribute("name", CacheHelper.RetrieveComponent(this.tempWorkItem.ComponentName).Function.FunctionName);
@@ -824,7 +826,7 @@ namespace Evritra.Briratec.DIY
                         expresionValue = "<function name=\"Evritra.Veriface.VerifaceLibrary.VerifyFaceFeatureCode\">";
 
                         //自动截图
-                        if ((entityData as HasFaceInImageEntity).IsAutoAttachment && this.tempWorkItem.ComponentName == ComponentType.Outbox.ToString())
+                        if ((entityData as HasFaceInImageEntity).IsAutoAttachment && this.tempWorkItem != null && this.tempWorkItem.ComponentName == ComponentType.Outbox.ToString())
                         {
                             XmlElement function = document.CreateElement("function");
                             function.SetAttribute("name", CacheHelper.RetrieveComponent(this.tempWorkItem.ComponentName).Function.FunctionName);
