@@ -36,8 +36,8 @@ namespace Evritra.Briratec.DIY
 
             };
 
-            XCenter = adornElement.DesiredSize.Width * scale / 2;
-            YCenter = adornElement.DesiredSize.Height * scale / 2;
+            XCenter = rect.Width / 2;
+            YCenter = rect.Height / 2;
             rect.Fill = brush;
             Child = rect;
         }
