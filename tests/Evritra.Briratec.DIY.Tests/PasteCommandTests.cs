@@ -1,4 +1,4 @@
-#pragma warning disable CS0436 // PasteCommand comes from the linked src/Commands/PasteCommand.cs, not from the referenced assembly
+#pragma warning disable CS0436 // PasteCommand comes from the linked src/Evritra.Briratec.DIY/Commands/PasteCommand.cs, not from the referenced assembly
 
 using System.Collections.Generic;
 using System.Linq;
@@ -11,7 +11,7 @@ namespace Evritra.Briratec.DIY.Tests
     /// <summary>
     /// Pasting a copied chain (job 7). PasteCommand moves the copies and renews their ids in its constructor.
     /// Its AroundCanvas field is a WPF type, which Mono cannot load, so the tests compile the first commit's
-    /// src/Commands/PasteCommand.cs themselves (a Compile link in the csproj) against the two stand-ins below;
+    /// src/Evritra.Briratec.DIY/Commands/PasteCommand.cs themselves (a Compile link in the csproj) against the two stand-ins below;
     /// Execute and Undo, which build WorkItems on the canvas, are not run.
     /// </summary>
     public class PasteCommandTests
