@@ -8,7 +8,7 @@ using Xunit;
 namespace Evritra.Briratec.DIY.Tests
 {
     /// <summary>
-    /// The action script DIYBusinessManager writes for diagrams of the shipped catalogue's components (job 10).
+    /// The action script DIYBusinessManager writes for diagrams of the shipped catalogue's components.
     /// </summary>
     [Collection("Shipped catalogue")]
     public class ActionScriptTests : IDisposable

@@ -12,7 +12,7 @@ using Xunit;
 namespace Evritra.Briratec.DIY.Tests
 {
     /// <summary>
-    /// The shipped component catalogue, loaded into CacheHelper as DIYApplication.Init does (jobs 1 and 2).
+    /// The shipped component catalogue, loaded into CacheHelper as DIYApplication.Init does.
     /// </summary>
     [Collection("Shipped catalogue")]
     public class CatalogueTests

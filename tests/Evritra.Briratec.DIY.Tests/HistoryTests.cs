@@ -5,7 +5,7 @@ using Xunit;
 namespace Evritra.Briratec.DIY.Tests
 {
     /// <summary>
-    /// Undo and redo (job 6) of an option change recorded as the panels record it (job 5).
+    /// Undo and redo of an option change recorded as the panels record it.
     /// </summary>
     public class HistoryTests
     {

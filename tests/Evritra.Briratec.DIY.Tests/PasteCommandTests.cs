@@ -9,8 +9,8 @@ using Xunit;
 namespace Evritra.Briratec.DIY.Tests
 {
     /// <summary>
-    /// Pasting a copied chain (job 7). PasteCommand moves the copies and renews their ids in its constructor.
-    /// Its AroundCanvas field is a WPF type, which Mono cannot load, so the tests compile the first commit's
+    /// Pasting a copied chain. PasteCommand moves the copies and renews their ids in its constructor.
+    /// Its AroundCanvas field is a WPF type, which Mono cannot load, so the tests compile
     /// src/Evritra.Briratec.DIY/Commands/PasteCommand.cs themselves (a Compile link in the csproj) against the two stand-ins below;
     /// Execute and Undo, which build WorkItems on the canvas, are not run.
     /// </summary>

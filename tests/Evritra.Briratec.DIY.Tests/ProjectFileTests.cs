@@ -13,7 +13,7 @@ using Xunit;
 namespace Evritra.Briratec.DIY.Tests
 {
     /// <summary>
-    /// Saving a project file and opening it again (jobs 8 and 9).
+    /// Saving a project file and opening it again.
     /// </summary>
     public class ProjectFileTests : IDisposable
     {
