@@ -217,8 +217,7 @@ namespace Evritra.Briratec.DIY
                 ContentPresenter cp = (VisualTreeHelper.GetParent(ext) as ContentPresenter);
                 if (cp != null)
                 {
-                    ToolboxItem tbi = (cp as ContentPresenter).TemplatedParent as ToolboxItem;
-                    return tbi;
+                    return cp.TemplatedParent as ToolboxItem;
                 }
             }
             return null;

@@ -70,8 +70,8 @@ namespace Evritra.Briratec.DIY.Controls
         /// </summary>
         private void Initalize()
         {
-            this.Width = 86;
-            this.Height = 86;
+            this.Width = DIYApplication.ITEMWIDTHSIZE;
+            this.Height = DIYApplication.ITEMHEIGHTSIZE;
             this.MouseEnter += ((s, e) =>
             {
                 InputConnectorStub.SetConnectorStubBackground(ConnectorType.Normal);
@@ -189,7 +189,7 @@ namespace Evritra.Briratec.DIY.Controls
                 }));
                 
                 
-                var stub = this.OutputExtentionConnectorStubList.FirstOrDefault() as ConnectorStub;
+                var stub = this.OutputExtentionConnectorStubList.FirstOrDefault();
                 if (stub != null)
                 {
                     var label = new Label() 

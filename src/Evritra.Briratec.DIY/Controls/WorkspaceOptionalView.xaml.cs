@@ -40,7 +40,7 @@ namespace Evritra.Briratec.DIY.Controls
 
         private void Optional_Click(object sender, RoutedEventArgs e)
         {
-            Storyboard mybd = new Storyboard();
+            Storyboard mybd;
             if (_states)
             {
                 _states = false;
