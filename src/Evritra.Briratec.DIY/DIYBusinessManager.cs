@@ -116,19 +116,18 @@ namespace Evritra.Briratec.DIY
                     }
                     else if (item.ComponentName == ComponentType.SetTrigerTime.ToString())
                     {
-                        ComponentEntity entity1 = CacheHelper.RetrieveComponent(item.ComponentName);
                         var componentExtend = item.EntityData as SetTriggerTimeEntity;
                         if (componentExtend.Sort == 1)
                         {
-                            entity1.Function.FunctionName = entity1.Function.FunctionName.Substring(0, entity1.Function.FunctionName.LastIndexOf(".") + 1) + "RegisterTrigerEverydayTime";
+                            entity.Function.FunctionName = entity.Function.FunctionName.Substring(0, entity.Function.FunctionName.LastIndexOf(".") + 1) + "RegisterTrigerEverydayTime";
                         }
                         else if (componentExtend.Sort == 2)
                         {
-                            entity1.Function.FunctionName = entity1.Function.FunctionName.Substring(0, entity1.Function.FunctionName.LastIndexOf(".") + 1) + "RegisterTrigerWeekTime";
+                            entity.Function.FunctionName = entity.Function.FunctionName.Substring(0, entity.Function.FunctionName.LastIndexOf(".") + 1) + "RegisterTrigerWeekTime";
                         }
                         else if (componentExtend.Sort == 3)
                         {
-                            entity1.Function.FunctionName = entity1.Function.FunctionName.Substring(0, entity1.Function.FunctionName.LastIndexOf(".") + 1) + "RegisterTrigerSomedayTime";
+                            entity.Function.FunctionName = entity.Function.FunctionName.Substring(0, entity.Function.FunctionName.LastIndexOf(".") + 1) + "RegisterTrigerSomedayTime";
                         }
                     }
 
@@ -408,11 +407,11 @@ namespace Evritra.Briratec.DIY
             }
             if (expresionType != DataType.Expression)
             {
-                ComponentEntity entity1 = CacheHelper.RetrieveComponent(workItem.ComponentName);
-                if (entity1.Function != null)
+                ComponentEntity entity = CacheHelper.RetrieveComponent(workItem.ComponentName);
+                if (entity.Function != null)
                 {
-                    ComponentFunction function = entity1.Function;
-                    string entityDataType = entity1.ComponentItem.ComponentName;
+                    ComponentFunction function = entity.Function;
+                    string entityDataType = entity.ComponentItem.ComponentName;
 
                     if (function != null)
                     {
@@ -440,15 +439,15 @@ namespace Evritra.Briratec.DIY
                             }
                             else
                             {
-                                XmlElement xmlElement2 = this.CreateActionFunctionElement(entityDataType, function, workItem.EntityData);
+                                XmlElement functionElement = this.CreateActionFunctionElement(entityDataType, function, workItem.EntityData);
 
-                                elementStatement.AppendChild(xmlElement2);
+                                elementStatement.AppendChild(functionElement);
 
                                 if (workItem.ComponentName == ComponentType.Sleep.ToString() || workItem.ComponentName == ComponentType.LogonUser.ToString() || workItem.ComponentName == ComponentType.Attention.ToString())
                                 {
                                     //note点击按钮时会关闭提示框，因此解锁界面的提示框一次解锁界面后要再调用一次
-                                    XmlElement xmlElement3 = this.CreateActionFunctionElement(entityDataType, function, workItem.EntityData);
-                                    elementStatement.AppendChild(xmlElement3);
+                                    XmlElement repeatedFunctionElement = this.CreateActionFunctionElement(entityDataType, function, workItem.EntityData);
+                                    elementStatement.AppendChild(repeatedFunctionElement);
                                 }
 
                                 CreateWorkItemListElement(elementStatement, workItem);
@@ -535,14 +534,14 @@ namespace Evritra.Briratec.DIY
                         if (componentEntity.ComponentExtention == null || componentEntity.ComponentExtention.DataType != DataType.Expression)
                         {
                             string entityDataType = componentEntity.ComponentItem.ComponentName;
-                            XmlElement xmlElement2 = this.CreateActionFunctionElement(entityDataType, componentEntity.Function, workItem.EntityData);
-                            caseEpElement.AppendChild(xmlElement2);
+                            XmlElement functionElement = this.CreateActionFunctionElement(entityDataType, componentEntity.Function, workItem.EntityData);
+                            caseEpElement.AppendChild(functionElement);
 
                             if (workItem.ComponentName == ComponentType.Sleep.ToString() || workItem.ComponentName == ComponentType.LogonUser.ToString() || workItem.ComponentName == ComponentType.Attention.ToString())
                             {
                                 //note点击按钮时会关闭提示框，因此解锁界面的提示框一次解锁界面后要再调用一次
-                                XmlElement xmlElement3 = this.CreateActionFunctionElement(entityDataType, componentEntity.Function, workItem.EntityData);
-                                caseEpElement.AppendChild(xmlElement3);
+                                XmlElement repeatedFunctionElement = this.CreateActionFunctionElement(entityDataType, componentEntity.Function, workItem.EntityData);
+                                caseEpElement.AppendChild(repeatedFunctionElement);
                             }
                         }
                         if (workItem.WorkItemList != null && workItem.WorkItemList.Count >= 0)
@@ -635,17 +634,17 @@ namespace Evritra.Briratec.DIY
                         if (entity.Function != null)
                         {
                             string entityDataType = entity.ComponentType.ToString();
-                            XmlElement xmlElement2 = null;
+                            XmlElement functionElement = null;
                             if (expressionType != DataType.Expression)
                             {
-                                xmlElement2 = this.CreateActionFunctionElement(entityDataType, entity.Function, item.EntityData);
-                                elementStatement.AppendChild(xmlElement2);
+                                functionElement = this.CreateActionFunctionElement(entityDataType, entity.Function, item.EntityData);
+                                elementStatement.AppendChild(functionElement);
 
                                 if (item.ComponentName == ComponentType.Sleep.ToString() || item.ComponentName == ComponentType.LogonUser.ToString() || item.ComponentName == ComponentType.Attention.ToString())
                                 {
                                     //note点击按钮时会关闭提示框，因此解锁界面的提示框一次解锁界面后要再调用一次
-                                    XmlElement xmlElement3 = this.CreateActionFunctionElement(entityDataType, entity.Function, item.EntityData);
-                                    elementStatement.AppendChild(xmlElement3);
+                                    XmlElement repeatedFunctionElement = this.CreateActionFunctionElement(entityDataType, entity.Function, item.EntityData);
+                                    elementStatement.AppendChild(repeatedFunctionElement);
                                 }
 
                                 if (item.WorkItemList != null && item.WorkItemList.Count > 0)
@@ -862,8 +861,8 @@ namespace Evritra.Briratec.DIY
         private XmlElement CreateActionFunctionElement(string entityDataType, ComponentFunction function, SpreadUnitEntitiesBase entityData)
         {
 
-            XmlElement xmlElement2 = document.CreateElement("function");
-            xmlElement2.SetAttribute("name", function.FunctionName);
+            XmlElement functionElement = document.CreateElement("function");
+            functionElement.SetAttribute("name", function.FunctionName);
             ComponentType componentType = (ComponentType)(-1);
             if (!string.IsNullOrEmpty(entityDataType))
             {
@@ -876,25 +875,25 @@ namespace Evritra.Briratec.DIY
                     case ComponentType.SendMail:
                         {
                             SendMailEntity mailEntity = entityData as SendMailEntity;
-                            xmlElement2.AppendChild(CreateParaElement(mailEntity.MailToAddr));
-                            xmlElement2.AppendChild(CreateParaElement(mailEntity.MailSubject));
-                            xmlElement2.AppendChild(CreateParaElement(mailEntity.MailContent));
+                            functionElement.AppendChild(CreateParaElement(mailEntity.MailToAddr));
+                            functionElement.AppendChild(CreateParaElement(mailEntity.MailSubject));
+                            functionElement.AppendChild(CreateParaElement(mailEntity.MailContent));
                             if (!string.IsNullOrEmpty(mailEntity.AttchmentLocation))
                             {
                                 //need "\" ,like "\\back\\"
-                                xmlElement2.AppendChild(CreateParaElement(mailEntity.AttchmentLocation.Replace("\\", "\\\\")));
+                                functionElement.AppendChild(CreateParaElement(mailEntity.AttchmentLocation.Replace("\\", "\\\\")));
                             }
                             else
                             {
-                                xmlElement2.AppendChild(CreateParaElement(string.Empty));
+                                functionElement.AppendChild(CreateParaElement(string.Empty));
                             }
                             break;
                         }
                     case ComponentType.LockDesktopNotification:
                         {
                             LockDesktopNotificationEntity acEntity = entityData as LockDesktopNotificationEntity;
-                            xmlElement2.AppendChild(CreateParaElement(string.Empty));
-                            xmlElement2.AppendChild(CreateParaElement(acEntity.Second));
+                            functionElement.AppendChild(CreateParaElement(string.Empty));
+                            functionElement.AppendChild(CreateParaElement(acEntity.Second));
                             break;
                         }
                     case ComponentType.SetLEDBrightness:
@@ -907,96 +906,96 @@ namespace Evritra.Briratec.DIY
                             listBrightness.Add(setLEDBrightness.LED4);
                             listBrightness.Add(setLEDBrightness.LED5);
                             listBrightness.Add(setLEDBrightness.LED6);
-                            xmlElement2.AppendChild(CreateParaElement(listBrightness));
+                            functionElement.AppendChild(CreateParaElement(listBrightness));
                             break;
                         }
                     case ComponentType.Outbox:
                         {
                             string fileLocation = entityData.EntityData.ToString().Replace("\\", "\\\\");
-                            xmlElement2.AppendChild(CreateParaElement(fileLocation));
+                            functionElement.AppendChild(CreateParaElement(fileLocation));
                             break;
                         }
                     case ComponentType.AppLaunching:
                         {
                             string appTottleLocation = string.IsNullOrEmpty(entityData.EntityData.ToString()) ? string.Empty : entityData.EntityData.ToString().Replace("\\", "\\\\");
-                            xmlElement2.AppendChild(CreateParaElement(appTottleLocation));
+                            functionElement.AppendChild(CreateParaElement(appTottleLocation));
                             break;
                         }
                     case ComponentType.SwitchWallpaper:
                         {
                             if ((entityData as SwitchWallpaperEnity).Sort == 1)
                             {
-                                xmlElement2.AppendChild(CreateParaElement((entityData as SwitchWallpaperEnity).ImageFolderPath.Replace("\\", "\\\\")));
-                                xmlElement2.AppendChild(CreateParaElement((entityData as SwitchWallpaperEnity).SortMode));
+                                functionElement.AppendChild(CreateParaElement((entityData as SwitchWallpaperEnity).ImageFolderPath.Replace("\\", "\\\\")));
+                                functionElement.AppendChild(CreateParaElement((entityData as SwitchWallpaperEnity).SortMode));
                             }
                             else
                             {
-                                xmlElement2.AppendChild(CreateParaElement((entityData as SwitchWallpaperEnity).ImageFilePath.Replace("\\", "\\\\")));
+                                functionElement.AppendChild(CreateParaElement((entityData as SwitchWallpaperEnity).ImageFilePath.Replace("\\", "\\\\")));
                             }
                             break;
                         }
                     case ComponentType.LidActionInHomePage:
                         {
-                            xmlElement2.AppendChild(CreateParaElement(Convert.ToInt32(entityData.EntityData)));
+                            functionElement.AppendChild(CreateParaElement(Convert.ToInt32(entityData.EntityData)));
                             break;
                         }
                     case ComponentType.Sleep:
                     case ComponentType.LogonUser:
                         {
                             double seconds = (entityData as SleepEntity).Second * 60d;
-                            xmlElement2.AppendChild(CreateParaElement(seconds));
-                            xmlElement2.AppendChild(CreateParaElement(ac));
+                            functionElement.AppendChild(CreateParaElement(seconds));
+                            functionElement.AppendChild(CreateParaElement(ac));
                             ac = !ac;
                             break;
                         }
                     case ComponentType.StandBy:
                         {
-                            xmlElement2.AppendChild(CreateParaElement((entityData as SleepEntity).Second * 60d));
+                            functionElement.AppendChild(CreateParaElement((entityData as SleepEntity).Second * 60d));
                             break;
                         }
                     case ComponentType.AutoPhoto:
                         {
-                            xmlElement2.AppendChild(CreateParaElement(entityData.EntityData.ToString().Replace("\\", "\\\\")));
+                            functionElement.AppendChild(CreateParaElement(entityData.EntityData.ToString().Replace("\\", "\\\\")));
                             break;
                         }
 
                     case ComponentType.ShowMessage:
                         {
-                            xmlElement2.AppendChild(CreateParaElement((entityData as ShowMessageEntity).MessageContent));
-                            xmlElement2.AppendChild(CreateParaElement((entityData as ShowMessageEntity).BackGroundPicture.Replace("\\", "\\\\")));
-                            xmlElement2.AppendChild(CreateParaElement((entityData as ShowMessageEntity).FontFamily));
-                            xmlElement2.AppendChild(CreateParaElement(Convert.ToInt32((entityData as ShowMessageEntity).FontSize)));
-                            xmlElement2.AppendChild(CreateParaElement((entityData as ShowMessageEntity).Bold));
-                            xmlElement2.AppendChild(CreateParaElement((entityData as ShowMessageEntity).Italic));
-                            xmlElement2.AppendChild(CreateParaElement((entityData as ShowMessageEntity).UnderLine));
-                            xmlElement2.AppendChild(CreateParaElement((entityData as ShowMessageEntity).StrikeThrough));
-                            xmlElement2.AppendChild(CreateParaElement((entityData as ShowMessageEntity).R));
-                            xmlElement2.AppendChild(CreateParaElement((entityData as ShowMessageEntity).G));
-                            xmlElement2.AppendChild(CreateParaElement((entityData as ShowMessageEntity).B));
+                            functionElement.AppendChild(CreateParaElement((entityData as ShowMessageEntity).MessageContent));
+                            functionElement.AppendChild(CreateParaElement((entityData as ShowMessageEntity).BackGroundPicture.Replace("\\", "\\\\")));
+                            functionElement.AppendChild(CreateParaElement((entityData as ShowMessageEntity).FontFamily));
+                            functionElement.AppendChild(CreateParaElement(Convert.ToInt32((entityData as ShowMessageEntity).FontSize)));
+                            functionElement.AppendChild(CreateParaElement((entityData as ShowMessageEntity).Bold));
+                            functionElement.AppendChild(CreateParaElement((entityData as ShowMessageEntity).Italic));
+                            functionElement.AppendChild(CreateParaElement((entityData as ShowMessageEntity).UnderLine));
+                            functionElement.AppendChild(CreateParaElement((entityData as ShowMessageEntity).StrikeThrough));
+                            functionElement.AppendChild(CreateParaElement((entityData as ShowMessageEntity).R));
+                            functionElement.AppendChild(CreateParaElement((entityData as ShowMessageEntity).G));
+                            functionElement.AppendChild(CreateParaElement((entityData as ShowMessageEntity).B));
                             break;
                         }
                     case ComponentType.StartCollectData:
                         {
-                            xmlElement2.AppendChild(CreateParaElement((entityData as StartCollectDataEntity).BlogName));
-                            xmlElement2.AppendChild(CreateParaElement((entityData as StartCollectDataEntity).BlogUrl));
+                            functionElement.AppendChild(CreateParaElement((entityData as StartCollectDataEntity).BlogName));
+                            functionElement.AppendChild(CreateParaElement((entityData as StartCollectDataEntity).BlogUrl));
                             break;
                         }
                     case ComponentType.LockscreenByPassword:
                         {
 
-                            xmlElement2.AppendChild(CreateParaElement((entityData as LockscreenByPasswordEntity).Password));
-                            xmlElement2.AppendChild(CreateParaElement((entityData as LockscreenByPasswordEntity).ShowPassWord));
+                            functionElement.AppendChild(CreateParaElement((entityData as LockscreenByPasswordEntity).Password));
+                            functionElement.AppendChild(CreateParaElement((entityData as LockscreenByPasswordEntity).ShowPassWord));
                             break;
                         }
                     default:
                             {
-                                xmlElement2.AppendChild(CreateParaElement(entityData.EntityData));
+                                functionElement.AppendChild(CreateParaElement(entityData.EntityData));
                             }
                             break;
                 }
             }
 
-            return xmlElement2;
+            return functionElement;
         }
 
         private XmlElement CreateParaElement(object paraValue)
