@@ -340,9 +340,9 @@ namespace Evritra.Briratec.DIY
             XmlElement result = document.CreateElement("def_method");
             result.SetAttribute("name", "Start");
             result.SetAttribute("prefix", "static");
-            XmlElement return_ = document.CreateElement("return");
-            return_.SetAttribute("type", "void");
-            result.AppendChild(return_);
+            XmlElement returnElement = document.CreateElement("return");
+            returnElement.SetAttribute("type", "void");
+            result.AppendChild(returnElement);
             return result;
         }
         
@@ -362,9 +362,9 @@ namespace Evritra.Briratec.DIY
                 {
                     method.AppendChild(paraElement);
                 }
-                XmlElement xre = document.CreateElement("return");
-                xre.SetAttribute("type", "void");
-                method.AppendChild(xre);
+                XmlElement returnElement = document.CreateElement("return");
+                returnElement.SetAttribute("type", "void");
+                method.AppendChild(returnElement);
 
                 XmlElement xmlStatement = document.CreateElement("statements");
                 CreateFunction(frontItem, xmlStatement, workItem);
